@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using Microsoft.Xna.Framework.Storage;
 using Microsoft.Xna.Framework.Audio;
 
 namespace Rogue_AI
@@ -1596,7 +1595,7 @@ namespace Rogue_AI
                         if (CurObjective.Goal == Objective.Goal_Type.Mineral) { C = Color.Cyan; }
                         if (CurObjective.Goal == Objective.Goal_Type.Time) { C = Color.Yellow; }
                         if (CurObjective.Goal == Objective.Goal_Type.Countdown) { C = Color.Yellow; }
-                        if (CurObjective.Goal == Objective.Goal_Type.WhiteText)
+                        if (CurObjective.Goal == Objective.Goal_Type.Text)
                         {
                             // An empty Color string gives light grey. An unknown name keeps white.
                             if (CurObjective.Color == "") { C = new Color(204, 204, 204); }
@@ -1637,7 +1636,7 @@ namespace Rogue_AI
                             // A negative countdown is shown as 0.
                             CurStr = Math.Max(0, CurObjective.Amount) + " Seconds";
                         }
-                        else if (CurObjective.Goal == Objective.Goal_Type.WhiteText)
+                        else if (CurObjective.Goal == Objective.Goal_Type.Text)
                         {
                             CurStr = CurObjective.Details;
                         }

@@ -1,7 +1,6 @@
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
@@ -475,7 +474,7 @@ namespace Rogue_AI
             for (int i = 0; i < ObjMgr.Buildings.Count; i++)
             {
                 xCurB = ObjMgr.Buildings[i];
-                if (xCurB != null && xCurB.Alive && xCurB.Type == Building_Type.Power_Core)
+                if (xCurB != null && xCurB.Alive && xCurB.Type == Building_Type.Solar)
                 {
                     TmpPower += xCurB.Resource_Gain / 3f;
                 }
@@ -492,7 +491,7 @@ namespace Rogue_AI
                     for (int j = 0; j < ObjMgr.Buildings.Count; j++)
                     {
                         xCurB2 = ObjMgr.Buildings[j];
-                        if (xCurB2.Type == Building_Type.Power_Core || xCurB2.Type == Building_Type.Energy_Node)
+                        if (xCurB2.Type == Building_Type.Solar || xCurB2.Type == Building_Type.Energy_Node)
                         {
                             if (Vector2.Distance(xCurB.Pos, xCurB2.Pos) <= ObjMgr.Energy_Link_Range && xCurB2.Alive && xCurB2.Powered)
                             {

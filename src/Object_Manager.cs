@@ -2709,7 +2709,7 @@ namespace Rogue_AI
                 }
             }
 
-            if (Type == Draw_Type.Ship)
+            if (Type == Draw_Type.Fighter)
             {
                 for (int i = 0; i < Ships.Count; i++)
                 {

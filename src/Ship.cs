@@ -107,7 +107,7 @@ namespace Rogue_AI
             TargetCooldown = 0;
 
             //Dependencies
-            if (Type == Ship_Type.Drone || Type == Ship_Type.Raider || Type == Ship_Type.Mineral)
+            if (Type == Ship_Type.Fighter || Type == Ship_Type.Raider || Type == Ship_Type.Mineral)
             {
                 Health = 80;
                 Health_Max = 80;
