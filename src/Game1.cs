@@ -1,4 +1,7 @@
 using System;
+using System.IO;
+using System.Linq;
+using System.Xml.Serialization;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Graphics;
@@ -24,6 +27,35 @@ namespace Rogue_AI
         public AudioComponent Music_Player;
 
         bool Logic_Resumed;
+        GameTime Last_GameTime;
+
+        /// <summary>
+        /// The controller, or the keyboard standing in for it: Held is what is down this frame,
+        /// Pressed what went down this frame. Thumbs_X/Y latch the left stick so one push is one
+        /// step in the menus.
+        /// </summary>
+        public GamePadBools Held = new GamePadBools(), Pressed = new GamePadBools();
+        Vector2 Stick_Left, Stick_Right;
+
+        // In-game controls that last from press to release
+        bool Placing, Selecting;
+        Vector2 Selecting_Last;
+
+        // The world of the running level, kept to show frozen under the pause menu
+        RenderTarget2D Level_Frame;
+        bool Level_Was_Started, Fade_In_Game;
+
+        // Pause menu
+        public int Paused_Item;
+        public bool Show_Paused_Tutorial;
+        static readonly string[] Paused_Items = { "Resume", "Tutorial", "Building Descriptions", "Music Volume", "Screen Adjustment", "Quit to Menu" };
+        int[] Old_Sides;
+
+        /// <summary>
+        /// The saved progress and options; a test may point it elsewhere before the game starts.
+        /// </summary>
+        public static string Save_File = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Rogue_AI", "SaveGame.xml");
+        bool[] Saved_Levels;
 
         public Game1()
         {
@@ -265,6 +297,8 @@ namespace Rogue_AI
 
             ObjMgr.Textures_Loaded = true;
             MainMenu.Textures_Loaded = true;
+            Level_Frame = new RenderTarget2D(GraphicsDevice, 1280, 720);
+            Load_Game();
 
             // Stop, Pause and Resume in AudioComponent need a current cue.
             ObjMgr.Start_Song_Instantly("MainMenu", 1f);
@@ -279,24 +313,471 @@ namespace Rogue_AI
         /// <summary>
         /// One frame of the game with the given controller and keyboard, read into the same flags.
         /// </summary>
-        public void Update(GameTime gameTime, GamePadState Pad, KeyboardState Keys)
+        public void Update(GameTime gameTime, GamePadState Pad, KeyboardState Kb)
         {
+            Last_GameTime = gameTime;
             if (!Logic_Resumed)
             {
                 Logic.Resume(gameTime);
                 Logic_Resumed = true;
             }
+            Read_Input(Pad, Kb);
+            if (GameMgr.State == GameState.Main_Menu) Update_Menu();
+            else if (GameMgr.State == GameState.Playing) Update_Level();
+            else if (GameMgr.State == GameState.Paused) Update_Paused();
+            else if (GameMgr.State == GameState.Screen_Adjustment) Update_Screen_Adjustment();
             Logic.run(gameTime);
+            if (!Saved_Levels.SequenceEqual(LevelMgr.LevelsCompleted)) Save_Game();
         }
+
+        // Pause for alt-tab
+        protected override void OnDeactivated(object sender, EventArgs args)
+        {
+            if (Logic_Resumed) Logic.Pause();
+            base.OnDeactivated(sender, args);
+        }
+
+        // Resume for alt-tab
+        protected override void OnActivated(object sender, EventArgs args)
+        {
+            if (Logic_Resumed) Logic.Resume(Last_GameTime);
+            base.OnActivated(sender, args);
+        }
+
+        #region Input
+        static bool Down(ButtonState Button, KeyboardState Kb, Keys Key)
+        {
+            return Button == ButtonState.Pressed || Kb.IsKeyDown(Key);
+        }
+
+        static Vector2 Keys_Stick(KeyboardState Kb, Keys Right, Keys Left, Keys Up, Keys Down)
+        {
+            return new Vector2((Kb.IsKeyDown(Right) ? 1 : 0) - (Kb.IsKeyDown(Left) ? 1 : 0), (Kb.IsKeyDown(Up) ? 1 : 0) - (Kb.IsKeyDown(Down) ? 1 : 0));
+        }
+
+        void Read_Input(GamePadState Pad, KeyboardState Kb)
+        {
+            GamePadBools Last = Held;
+            Stick_Left = Vector2.Clamp(Pad.ThumbSticks.Left + Keys_Stick(Kb, Keys.D, Keys.A, Keys.W, Keys.S), -Vector2.One, Vector2.One);
+            Stick_Right = Vector2.Clamp(Pad.ThumbSticks.Right + Keys_Stick(Kb, Keys.L, Keys.J, Keys.I, Keys.K), -Vector2.One, Vector2.One);
+            Held = new GamePadBools();
+            Held.Pressed_A = Down(Pad.Buttons.A, Kb, Keys.Enter);
+            Held.Pressed_B = Down(Pad.Buttons.B, Kb, Keys.Back);
+            Held.Pressed_X = Down(Pad.Buttons.X, Kb, Keys.X);
+            Held.Pressed_Y = Down(Pad.Buttons.Y, Kb, Keys.Y);
+            Held.Pressed_Start = Down(Pad.Buttons.Start, Kb, Keys.Space);
+            Held.Pressed_Back = Down(Pad.Buttons.Back, Kb, Keys.Escape);
+            Held.Pressed_Bumper_L = Down(Pad.Buttons.LeftShoulder, Kb, Keys.Q);
+            Held.Pressed_Bumper_R = Down(Pad.Buttons.RightShoulder, Kb, Keys.E);
+            Held.Pressed_LeftStick = Down(Pad.Buttons.LeftStick, Kb, Keys.F);
+            Held.Pressed_RightStick = Down(Pad.Buttons.RightStick, Kb, Keys.R);
+            Held.Trigger_Left = Pad.Triggers.Left > 0.5f || Kb.IsKeyDown(Keys.Z);
+            Held.Trigger_Right = Pad.Triggers.Right > 0.5f || Kb.IsKeyDown(Keys.C);
+            Held.Dpad_U = Down(Pad.DPad.Up, Kb, Keys.Up);
+            Held.Dpad_D = Down(Pad.DPad.Down, Kb, Keys.Down);
+            Held.Dpad_L = Down(Pad.DPad.Left, Kb, Keys.Left);
+            Held.Dpad_R = Down(Pad.DPad.Right, Kb, Keys.Right);
+            Held.Thumbs_X = Math.Abs(Stick_Left.X) > 0.5f;
+            Held.Thumbs_Y = Math.Abs(Stick_Left.Y) > 0.5f;
+
+            Pressed = new GamePadBools();
+            Pressed.Pressed_A = Held.Pressed_A && !Last.Pressed_A;
+            Pressed.Pressed_B = Held.Pressed_B && !Last.Pressed_B;
+            Pressed.Pressed_X = Held.Pressed_X && !Last.Pressed_X;
+            Pressed.Pressed_Y = Held.Pressed_Y && !Last.Pressed_Y;
+            Pressed.Pressed_Start = Held.Pressed_Start && !Last.Pressed_Start;
+            Pressed.Pressed_Back = Held.Pressed_Back && !Last.Pressed_Back;
+            Pressed.Pressed_Bumper_L = Held.Pressed_Bumper_L && !Last.Pressed_Bumper_L;
+            Pressed.Pressed_Bumper_R = Held.Pressed_Bumper_R && !Last.Pressed_Bumper_R;
+            Pressed.Pressed_LeftStick = Held.Pressed_LeftStick && !Last.Pressed_LeftStick;
+            Pressed.Pressed_RightStick = Held.Pressed_RightStick && !Last.Pressed_RightStick;
+            Pressed.Trigger_Left = Held.Trigger_Left && !Last.Trigger_Left;
+            Pressed.Trigger_Right = Held.Trigger_Right && !Last.Trigger_Right;
+            Pressed.Thumbs_X = Held.Thumbs_X && !Last.Thumbs_X;
+            Pressed.Thumbs_Y = Held.Thumbs_Y && !Last.Thumbs_Y;
+            // The stick's first push counts as the matching D-pad direction.
+            Pressed.Dpad_U = Held.Dpad_U && !Last.Dpad_U || Pressed.Thumbs_Y && Stick_Left.Y > 0;
+            Pressed.Dpad_D = Held.Dpad_D && !Last.Dpad_D || Pressed.Thumbs_Y && Stick_Left.Y < 0;
+            Pressed.Dpad_L = Held.Dpad_L && !Last.Dpad_L || Pressed.Thumbs_X && Stick_Left.X < 0;
+            Pressed.Dpad_R = Held.Dpad_R && !Last.Dpad_R || Pressed.Thumbs_X && Stick_Left.X > 0;
+        }
+
+        void Update_Menu()
+        {
+            if (MainMenu.Show_Intro)
+            {
+                if (Pressed.Pressed_A || Pressed.Pressed_B || Pressed.Pressed_Start)
+                {
+                    MainMenu.Show_Intro = false;
+                    MainMenu.Intro_Fade = 0;
+                }
+                return;
+            }
+            // The hamster ending never clears itself.
+            if (MainMenu.Show_Hamster_Ending)
+            {
+                if (Pressed.Pressed_A || Pressed.Pressed_Start)
+                {
+                    MainMenu.Show_Hamster_Ending = false;
+                    MainMenu.Show_Campaign_Map();
+                }
+                return;
+            }
+            if (MainMenu.Show_Human_Ending || !MainMenu.Active || ObjMgr.Level_Started || ObjMgr.Level_Fading || Logic.StartLevel) return;
+
+            bool Accept = Pressed.Pressed_A || Pressed.Pressed_Start;
+            switch (MainMenu.MenuState)
+            {
+                case Menu_State.Main:
+                    if (Pressed.Dpad_L) MainMenu.Change_Menu_Item_Selected(true);
+                    if (Pressed.Dpad_R) MainMenu.Change_Menu_Item_Selected(false);
+                    if (Accept && MainMenu.Menu_Item_Selected == 1)
+                    {
+                        MainMenu.Show_Campaign_Map();
+                        ObjMgr.Sounds_Play(ObjMgr.Snd_Campaign_Menu_Grow);
+                    }
+                    else if (Accept && MainMenu.Menu_Item_Selected == 2)
+                    {
+                        MainMenu.ShowDifficulty();
+                        MainMenu.MenuState = Menu_State.Survival;
+                    }
+                    else if (Accept && MainMenu.Menu_Item_Selected == 3) Start_Level(99);
+                    else if (Pressed.Pressed_Back) Exit();
+                    break;
+                case Menu_State.Campaign:
+                    if (MainMenu.Campaign_Map_Scale != 1.0f) break;
+                    if (Pressed.Dpad_D) MainMenu.Change_Level_Selected(true);
+                    if (Pressed.Dpad_U) MainMenu.Change_Level_Selected(false);
+                    if (Pressed.Pressed_Bumper_L && MainMenu.Campaign_Selected != 0) MainMenu.Change_Campaign(0);
+                    if (Pressed.Pressed_Bumper_R && MainMenu.Campaign_Selected != 8)
+                    {
+                        if (LevelMgr.LevelsCompleted[8]) MainMenu.Change_Campaign(8);
+                        else ObjMgr.Sounds_Play(ObjMgr.Snd_Error);
+                    }
+                    if (Accept) MainMenu.ShowDifficulty();
+                    else if (Pressed.Pressed_B) MainMenu.Hide_Campaign_Map();
+                    break;
+                default:
+                    if (Pressed.Dpad_U) MainMenu.Change_Menu_Difficulty_Selected(true);
+                    if (Pressed.Dpad_D) MainMenu.Change_Menu_Difficulty_Selected(false);
+                    if (Accept)
+                    {
+                        LevelMgr.Set_Difficulty(MainMenu.Menu_Difficulty_Selected);
+                        Start_Level(MainMenu.MenuState == Menu_State.Survival ? 98 : MainMenu.Level_Selected);
+                    }
+                    else if (Pressed.Pressed_B)
+                    {
+                        MainMenu.Show_Difficulty = false;
+                        MainMenu.MenuState = MainMenu.MenuState == Menu_State.Survival ? Menu_State.Main : Menu_State.Campaign;
+                    }
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// Asks the logic to start a level, leaving behind any placement, selection or control
+        /// flag of the level played before.
+        /// </summary>
+        void Start_Level(int Level)
+        {
+            if (ObjMgr.Prep_Building != null) ObjMgr.Prep_Building.Currently_Building = false;
+            ObjMgr.Prep_Building = null;
+            ObjMgr.Currently_Building = ObjMgr.Prep_Ready = ObjMgr.Prep_Finish_Building_Flag = ObjMgr.Prep_Freeze = false;
+            ObjMgr.Clear_Build_Lines();
+            ObjMgr.Selections = 0;
+            Hud.Show_Convert_LRM = Hud.Show_Convert_SRM = false;
+            Hud.Targeting_Ret_Color = Color.White;
+            Logic.Sell_Selected_Units = Logic.Sell_Empty_Miners = Logic.Select_Units = Logic.Select_Units_OnScreen = false;
+            Placing = Selecting = false;
+
+            Logic.Level = Level;
+            Logic.StartLevel = true;
+        }
+
+        void Update_Level()
+        {
+            if (!ObjMgr.Level_Started || ObjMgr.Level_Fading) return;
+            if (Pressed.Pressed_Start)
+            {
+                Paused_Item = 0;
+                Logic.Touch_Pause = true;
+                return;
+            }
+            if (LevelMgr.Lock_Controls) return;
+
+            // Reticle and view, in screen coordinates
+            Hud.Targeting_Ret_Pos += new Vector2(Stick_Left.X, -Stick_Left.Y) * Hud.Targeting_Ret_Speed;
+            Hud.Targeting_Ret_Pos = Vector2.Clamp(Hud.Targeting_Ret_Pos, new Vector2(Hud.Side_Left, Hud.Side_Top), new Vector2(Hud.Side_Right, Hud.Side_Bottom));
+            if (Stick_Right != Vector2.Zero)
+            {
+                ObjMgr.Update_PlayerPos(ObjMgr.PlayerPos + new Vector2(Stick_Right.X, -Stick_Right.Y) * Hud.View_Speed);
+                ObjMgr.Cap_View();
+            }
+            Vector2 Ret = Hud.Targeting_Ret_Pos;
+
+            // Build bar
+            int Bar = Hud.Build_Bar_On_Weapons ? 7 : 0;
+            if (Pressed.Pressed_Bumper_R) Hud.Active_Building = (Building_Type)(Bar + ((int)Hud.Active_Building - Bar + 1) % 7);
+            if (Pressed.Pressed_Bumper_L) Hud.Active_Building = (Building_Type)(Bar + ((int)Hud.Active_Building - Bar + 6) % 7);
+            if (Pressed.Trigger_Left) Hud.Swap_BuildMenu();
+
+            // Placing: press creates the ghost, holding moves it, release builds it
+            if (Pressed.Trigger_Right)
+            {
+                if (Hud.Buildings_Active.Is_Active(Hud.Active_Building) && ObjMgr.Resources.Minerals >= Building.Get_Build_Cost(Hud.Active_Building))
+                {
+                    ObjMgr.Prep_TouchX = Ret.X;
+                    ObjMgr.Prep_TouchY = Ret.Y;
+                    ObjMgr.Prep_Create_Building();
+                    Placing = true;
+                }
+                else ObjMgr.Sounds_Play(ObjMgr.Snd_Error);
+            }
+            else if (Placing && Held.Trigger_Right)
+            {
+                ObjMgr.Prep_TouchX = Ret.X;
+                ObjMgr.Prep_TouchY = Ret.Y;
+            }
+            else if (Placing)
+            {
+                ObjMgr.Prep_Finish_Building_Flag = true;
+                Placing = false;
+            }
+
+            // Tutorial pages 5 and 8 are advanced by the level itself.
+            if (ObjMgr.Tutorial_Active && Pressed.Pressed_A && ObjMgr.Current_Tutorial != 5 && ObjMgr.Current_Tutorial != 8)
+            {
+                ObjMgr.Current_Tutorial++;
+                if (ObjMgr.Current_Tutorial > 10) ObjMgr.Tutorial_Active = false;
+            }
+            // Selecting: press starts the box, holding drags it, release selects
+            else if (Pressed.Pressed_A)
+            {
+                ObjMgr.SelectionBox.Start(Ret.X, Ret.Y);
+                Selecting_Last = Ret;
+                Selecting = true;
+            }
+            else if (Selecting && Held.Pressed_A)
+            {
+                ObjMgr.SelectionBox.Update(Ret.X - Selecting_Last.X, Ret.Y - Selecting_Last.Y);
+                Selecting_Last = Ret;
+            }
+            else if (Selecting)
+            {
+                Logic.Select_Units = true;
+                Selecting = false;
+            }
+            if (Pressed.Pressed_LeftStick) Logic.Select_Units_OnScreen = true;
+
+            if (ObjMgr.Selections > 0)
+            {
+                if (Pressed.Dpad_L) ObjMgr.Upgrade_Selected_Unit(1);
+                if (Pressed.Dpad_U) ObjMgr.Upgrade_Selected_Unit(2);
+                if (Pressed.Dpad_R) ObjMgr.Upgrade_Selected_Unit(3);
+            }
+            if (Pressed.Dpad_D && (Hud.Show_Convert_LRM || Hud.Show_Convert_SRM)) ObjMgr.Convert_Missile_Launchers();
+            if (Pressed.Pressed_X) Logic.Sell_Selected_Units = true;
+            if (Pressed.Pressed_RightStick && Hud.Show_Sell_Mineral) Logic.Sell_Empty_Miners = true;
+            if (Pressed.Pressed_Y && Hud.Show_FreezeRay) ObjMgr.Freeze_Ray_Prep(Ret.X, Ret.Y);
+        }
+
+        void Update_Paused()
+        {
+            if (Show_Paused_Tutorial)
+            {
+                if (Pressed.Pressed_A || Pressed.Pressed_B) Show_Paused_Tutorial = false;
+                return;
+            }
+            if (Pressed.Pressed_Start || Pressed.Pressed_B)
+            {
+                Logic.Touch_Resume = true;
+                return;
+            }
+            if (Pressed.Dpad_U) Paused_Item = Math.Max(Paused_Item - 1, 0);
+            if (Pressed.Dpad_D) Paused_Item = Math.Min(Paused_Item + 1, Paused_Items.Length - 1);
+            if (Paused_Item == 3 && (Pressed.Dpad_L || Pressed.Dpad_R))
+            {
+                ObjMgr.Song_Adjust_GlobalVolume(Pressed.Dpad_L ? -0.1f : 0.1f);
+                Save_Game();
+            }
+            if (!Pressed.Pressed_A) return;
+            switch (Paused_Item)
+            {
+                case 0: Logic.Touch_Resume = true; break;
+                case 1: Show_Paused_Tutorial = true; break;
+                case 2:
+                    Hud.Paused_Options_BuildDesc_On = !Hud.Paused_Options_BuildDesc_On;
+                    Save_Game();
+                    break;
+                case 4:
+                    Old_Sides = new int[] { Hud.Side_Left, Hud.Side_Right, Hud.Side_Top, Hud.Side_Bottom };
+                    GameMgr.State = GameState.Screen_Adjustment;
+                    break;
+                case 5: Logic.Touch_Abort = true; break;
+            }
+        }
+
+        /// <summary>
+        /// Right/Down move the sides in, Left/Up out, each side inset by 0 to 10% of the screen.
+        /// </summary>
+        void Update_Screen_Adjustment()
+        {
+            int X = (Held.Dpad_R || Stick_Left.X > 0.5f ? 1 : 0) - (Held.Dpad_L || Stick_Left.X < -0.5f ? 1 : 0);
+            int Y = (Held.Dpad_D || Stick_Left.Y < -0.5f ? 1 : 0) - (Held.Dpad_U || Stick_Left.Y > 0.5f ? 1 : 0);
+            X = MathHelper.Clamp(Hud.Side_Left + X, 0, 128) - Hud.Side_Left;
+            Y = MathHelper.Clamp(Hud.Side_Top + Y, 0, 72) - Hud.Side_Top;
+            if (X != 0 || Y != 0) Hud.Adjust_Sides(X, -X, Y, -Y);
+            if (Pressed.Pressed_A)
+            {
+                Save_Game();
+                GameMgr.State = GameState.Paused;
+            }
+            else if (Pressed.Pressed_B)
+            {
+                Hud.Set_Sides(Old_Sides[0], Old_Sides[1], Old_Sides[2], Old_Sides[3]);
+                GameMgr.State = GameState.Paused;
+            }
+        }
+        #endregion
+
+        #region Saved progress and options
+        void Save_Game()
+        {
+            SaveGameData Data = new SaveGameData();
+            Data.Save_Version = 1;
+            Data.LevelsCompleted = (bool[])LevelMgr.LevelsCompleted.Clone();
+            Data.Side_Left = Hud.Side_Left;
+            Data.Side_Right = Hud.Side_Right;
+            Data.Side_Top = Hud.Side_Top;
+            Data.Side_Bottom = Hud.Side_Bottom;
+            Data.Paused_Options_BuildDesc_On = Hud.Paused_Options_BuildDesc_On;
+            Data.Global_Music_Volume = ObjMgr.Global_Music_Volume;
+            Directory.CreateDirectory(Path.GetDirectoryName(Save_File));
+            using (FileStream Stream = File.Create(Save_File))
+                new XmlSerializer(typeof(SaveGameData)).Serialize(Stream, Data);
+            Saved_Levels = Data.LevelsCompleted;
+        }
+
+        /// <summary>
+        /// No file, or one that can't be read, leaves the defaults the classes hold.
+        /// </summary>
+        void Load_Game()
+        {
+            try
+            {
+                SaveGameData Data;
+                using (FileStream Stream = File.OpenRead(Save_File))
+                    Data = (SaveGameData)new XmlSerializer(typeof(SaveGameData)).Deserialize(Stream);
+                Array.Copy(Data.LevelsCompleted, LevelMgr.LevelsCompleted, LevelMgr.LevelsCompleted.Length);
+                Hud.Set_Sides(Data.Side_Left, Data.Side_Right, Data.Side_Top, Data.Side_Bottom);
+                Hud.Set_Targeting_Ret(Hud.Tex_Targeting_Ret);
+                Hud.Paused_Options_BuildDesc_On = Data.Paused_Options_BuildDesc_On;
+                ObjMgr.Global_Music_Volume = Data.Global_Music_Volume;
+            }
+            catch (Exception) { }
+            Saved_Levels = (bool[])LevelMgr.LevelsCompleted.Clone();
+        }
+        #endregion
 
         protected override void Draw(GameTime gameTime)
         {
+            bool Frozen = GameMgr.State == GameState.Paused || GameMgr.State == GameState.Screen_Adjustment;
+            bool In_Level = ObjMgr.Level_Started && GameMgr.State != GameState.Main_Menu;
+            if (ObjMgr.Level_Started && !Level_Was_Started)
+            {
+                Hud.Minimap_Screen_Prepare(graphics);
+                Hud.Minimap_Ready = false;
+            }
+            Level_Was_Started = ObjMgr.Level_Started;
+            if (ObjMgr.Level_Started && !ObjMgr.Tex_Bg_Loaded)
+            {
+                ObjMgr.Tex_Bg = Content.Load<Texture2D>(ObjMgr.Tex_Bg_Name);
+                ObjMgr.Tex_Bg_Loaded = true;
+            }
+            if (Hud.Update_Minimap)
+            {
+                Texture2D Old_Dots = Hud.Tex_Minimap_Dots;
+                Hud.Update_Minimap_Dots(ObjMgr.Ships, ObjMgr.Buildings, ObjMgr.Minerals, graphics);
+                if (Old_Dots != null) Old_Dots.Dispose();
+                Hud.Update_Minimap = false;
+                Hud.Minimap_Ready = true;
+            }
+
+            // The world passes also move the game on (bullets, cats, explosions), so they run
+            // once a frame while the level runs, and its last picture stands while frozen.
+            if (In_Level && !Frozen)
+            {
+                GraphicsDevice.SetRenderTarget(Level_Frame);
+                GraphicsDevice.Clear(Color.Black);
+                spriteBatch.Begin();
+                ObjMgr.GLColor = Color.White;
+                ObjMgr.Draw(spriteBatch, Draw_Type.Background);
+                ObjMgr.Draw(spriteBatch, Draw_Type.Starfield);
+                ObjMgr.Draw(spriteBatch, Draw_Type.Planet);
+                ObjMgr.Draw(spriteBatch, Draw_Type.Energy_Link);
+                ObjMgr.Draw(spriteBatch, Draw_Type.Mineral);
+                ObjMgr.Draw(spriteBatch, Draw_Type.Mining_Laser);
+                ObjMgr.Draw(spriteBatch, Draw_Type.Building);
+                ObjMgr.Draw(spriteBatch, Draw_Type.Fighter);
+                ObjMgr.Draw(spriteBatch, Draw_Type.Missile);
+                ObjMgr.Draw(spriteBatch, Draw_Type.Cruiser_Missile);
+                ObjMgr.Draw(spriteBatch, Draw_Type.Weapon);
+                ObjMgr.Draw(spriteBatch, Draw_Type.Explosion);
+                spriteBatch.End();
+                GraphicsDevice.SetRenderTarget(null);
+            }
+
             GraphicsDevice.Clear(Color.Black);
             spriteBatch.Begin();
             if (GameMgr.State == GameState.Main_Menu) MainMenu.Draw(spriteBatch);
+            else if (In_Level)
+            {
+                spriteBatch.Draw(Level_Frame, Vector2.Zero, Color.White);
+                if (!Frozen)
+                {
+                    Hud.Draw(spriteBatch, ObjMgr.Resources);
+                    Hud.Draw_Textbox(spriteBatch);
+                    if (ObjMgr.Tutorial_Active) ObjMgr.Draw_Tutorial(spriteBatch);
+                    if (LevelMgr.GameOver) ObjMgr.Draw_GameOver(spriteBatch);
+                }
+                else if (GameMgr.State == GameState.Paused) Draw_Paused();
+                else
+                {
+                    Hud.Draw(spriteBatch, ObjMgr.Resources);
+                    Draw_Centred(ObjMgr.Tex_Paused_Adjustment);
+                }
+            }
+            // The level-start fade starts the level at its peak; the game-over fade must not.
+            if (!ObjMgr.Level_Fading) Fade_In_Game = ObjMgr.Level_Started;
+            else if (Fade_In_Game) ObjMgr.Draw_Fade_B(spriteBatch);
+            else ObjMgr.Draw_Fade(spriteBatch);
             spriteBatch.End();
 
             base.Draw(gameTime);
+        }
+
+        void Draw_Centred(Texture2D Tex)
+        {
+            spriteBatch.Draw(Tex, new Vector2(640 - Tex.Width / 2, 360 - Tex.Height / 2), Color.White);
+        }
+
+        void Draw_Paused()
+        {
+            if (Show_Paused_Tutorial)
+            {
+                Draw_Centred(ObjMgr.Tex_Paused_Tutorial);
+                return;
+            }
+            Vector2 Pos = new Vector2(640 - ObjMgr.Tex_Paused_Menu_Selection.Width / 2, 240);
+            for (int i = 0; i < Paused_Items.Length; i++)
+            {
+                string Text = Paused_Items[i];
+                if (i == 2) Text += Hud.Paused_Options_BuildDesc_On ? ": On" : ": Off";
+                if (i == 3) Text += ": " + (int)Math.Round(ObjMgr.Global_Music_Volume * 10);
+                if (i == Paused_Item) spriteBatch.Draw(ObjMgr.Tex_Paused_Menu_Selection, Pos, Color.White);
+                spriteBatch.DrawString(Hud.Font_Verdana, Text, Pos + new Vector2(20, 12), Color.White);
+                Pos.Y += ObjMgr.Tex_Paused_Menu_Selection.Height + 10;
+            }
         }
     }
 }

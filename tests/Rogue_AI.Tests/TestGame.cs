@@ -1,4 +1,7 @@
 using System;
+using System.IO;
+using System.Reflection;
+using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using Rogue_AI;
@@ -16,8 +19,16 @@ namespace Rogue_AI.Tests
     {
         TimeSpan Time;
 
-        public TestGame()
+        /// <summary>
+        /// Each game saves to a new file of its own unless given one.
+        /// </summary>
+        public TestGame(string Save = null)
         {
+            Save_File = Save ?? Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            // The sound system is shut down with each game that ends and is not started again
+            // unless marked as never started.
+            FieldInfo Sound_State = typeof(SoundEffect).GetField("_systemState", BindingFlags.NonPublic | BindingFlags.Static);
+            Sound_State.SetValue(null, Enum.ToObject(Sound_State.FieldType, 0));
             RunOneFrame();
             Time = TimeSpan.FromSeconds(1);
         }
