@@ -112,6 +112,7 @@ namespace Rogue_AI
             ExtraResource = 0;
             SpawnDelay = 0;
             CeaseFire = false;
+            Seconds = 0;
 
             // Runs before anything reads SpawnArea or the edge spawn points, because they are
             // recomputed from the map size and view here.
@@ -885,8 +886,8 @@ namespace Rogue_AI
                 {
                     // X steps across the map from half its width. The Y range 200..1400 is fixed
                     // and does not scale with map height.
-                    ObjMgr.Create_Mineral(new Vector2(SpawnAreaFactor.X / 2 + (50 * i), Rand(200, 1400)), Mineral_Size.Small_Blue);
-                    ObjMgr.Create_Mineral(new Vector2(SpawnAreaFactor.Y / 2 + (75 * i), Rand(200, 1400)), Mineral_Size.Medium_Blue);
+                    ObjMgr.Create_Mineral(new Vector2(SpawnAreaFactor.X / 2 + (50 * i), Rand(1200, 200)), Mineral_Size.Small_Blue);
+                    ObjMgr.Create_Mineral(new Vector2(SpawnAreaFactor.Y / 2 + (75 * i), Rand(1200, 200)), Mineral_Size.Medium_Blue);
                 }
 
                 for (int i = 0; i < 8; i++)
@@ -1238,6 +1239,7 @@ namespace Rogue_AI
                     }
                     Hud.Show_Video(1);
                     Events[0] = true;
+                    Events[eVideo_1] = true;
                 }
             }
 
@@ -1442,6 +1444,7 @@ namespace Rogue_AI
 
                 if (Events[eVideo_14] && Hud.VideoDone) // Once Again!
                 {
+                    Events[eVideo_14] = false;
                     Lock_Controls = false;
                     CeaseFire = false;
                     ObjMgr.Game_Resume_Fire();

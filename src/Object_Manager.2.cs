@@ -1040,8 +1040,8 @@ namespace Rogue_AI
         public void Change_Campaign(int NewCampaign)
         {
             Campaign_Selected = NewCampaign;
-            Level_Selected = 1;
-            this.Update_Description(this.Level_Selected + this.Campaign_Selected);
+            Level_Selected = 0;
+            this.Update_Description(1 + this.Campaign_Selected);
         }
     }
 }

@@ -1182,12 +1182,12 @@ namespace Rogue_AI
                     if (!OnlyShip.Alive) { return null; }
                     return OnlyShip;
                 }
-                Ship ReturningShip = Ships[Generic_Rand.Next(Total - 1)];
+                Ship ReturningShip = Ships[Generic_Rand.Next(Total)];
                 int count = 1;
                 while (ReturningShip == null || !ReturningShip.Alive)
                 {
                     count++;
-                    ReturningShip = Ships[Generic_Rand.Next(Total - 1)]; if (count == 5) { return null; }
+                    ReturningShip = Ships[Generic_Rand.Next(Total)]; if (count == 5) { return null; }
                 }
                 return ReturningShip;
             }
@@ -1548,6 +1548,7 @@ namespace Rogue_AI
                     {
                         Building Target_Building = Buildings[x];
                         if (xCurB.ID == Target_Building.ID) { continue; }
+                        if (!Target_Building.Alive) { continue; }
                         if (Target_Building.Health >= Target_Building.Health_Max) { continue; }
                         xfDistance = Vector2.Distance(xCurB.Pos, Target_Building.Pos);
                         if (xfDistance >= xCurB.Weapon_Range * xCurB.Modifier_Range) { continue; }
@@ -2128,6 +2129,7 @@ namespace Rogue_AI
             Buildings.Remove(CurB);
             Rebuild_All_Energy_Links();
             Update_Building_Powered_States();
+            Resources.Update(this);
         }
 
         public void Sell_Building(Building Cur)
@@ -3804,7 +3806,7 @@ namespace Rogue_AI
         }
 
         /// <summary>
-        /// Modifiers are recomputed from zero. Weapons are reset to 1x, then each live modifier
+        /// Modifiers are recomputed from zero. All are reset to 1x, then each live modifier
         /// building within its own Weapon_Range adds to every modifiable building that has not
         /// reached Modifiers_Max. Damage and range stack by adding 0.2; cooldown stacks by
         /// multiplying by 0.8. Two cooldown modifiers give 0.64, two damage modifiers give 1.4.
@@ -3817,7 +3819,7 @@ namespace Rogue_AI
                 xCurB = Buildings[i];
                 if (xCurB.Alive)
                 {
-                    if (xCurB.Type == Building_Type.Turret || xCurB.Type == Building_Type.Missile_Launcher_LRM || xCurB.Type == Building_Type.Missile_Launcher_SRM)
+                    if (xCurB.Modifyable)
                     {
                         xCurB.Modifier_Damage = 1f;
                         xCurB.Modifier_Range = 1f;

@@ -207,8 +207,8 @@ namespace Rogue_AI
             MoveToPos = Pos;
             HasTarget = true;
             TargetCooldown = 1000;
-            // Any beam or charge drawn toward the previous target restarts from zero.
-            Weapon_DrawLength = 0;
+            // Any beam or charge toward the old target restarts; a carrier's launch goes on.
+            if (Type != Ship_Type.Carrier) Weapon_DrawLength = 0;
         }
 
         public void Update_Cooldown(float gt)
