@@ -11,7 +11,7 @@ namespace Rogue_AI.Tests
     /// </summary>
     public class LevelTests
     {
-        static TestGame Started(int Level)
+        internal static TestGame Started(int Level)
         {
             TestGame Game = new TestGame();
             Game.Press(Keys.Space);

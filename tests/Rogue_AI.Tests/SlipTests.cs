@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Reflection;
 using Microsoft.Xna.Framework;
-using Microsoft.Xna.Framework.Audio;
 using Xunit;
 
 namespace Rogue_AI.Tests
@@ -10,15 +9,9 @@ namespace Rogue_AI.Tests
     /// <summary>One test per slip of issue 6, grouped by the class that holds the slip.</summary>
     public class SlipTests
     {
-        // A disposed game leaves MonoGame's sound system marked Initialized with no OpenAL
-        // context, so the next game could not play a sound. Each test here marks it
-        // NotInitialized before and after its game, as a fresh process has it.
         static void Play(Action<TestGame> Test)
         {
-            FieldInfo State = typeof(SoundEffect).GetField("_systemState", BindingFlags.NonPublic | BindingFlags.Static);
-            State.SetValue(null, Enum.Parse(State.FieldType, "NotInitialized"));
-            try { using (var Game = new TestGame()) Test(Game); }
-            finally { State.SetValue(null, Enum.Parse(State.FieldType, "NotInitialized")); }
+            using (var Game = new TestGame()) Test(Game);
         }
 
         static Building Add(Object_Manager O, float X, float Y, Building_Type Type)

@@ -29,6 +29,11 @@ namespace Rogue_AI.Tests
             // unless marked as never started.
             FieldInfo Sound_State = typeof(SoundEffect).GetField("_systemState", BindingFlags.NonPublic | BindingFlags.Static);
             Sound_State.SetValue(null, Enum.ToObject(Sound_State.FieldType, 0));
+            // MonoGame takes the thread that first loaded it as the one to run graphics on, and
+            // would queue every other thread's graphics calls for it forever; each test runs its
+            // game on a thread of its own.
+            typeof(Game).Assembly.GetType("Microsoft.Xna.Framework.Threading").GetField("_mainThreadId", BindingFlags.NonPublic | BindingFlags.Static)
+                .SetValue(null, Environment.CurrentManagedThreadId);
             RunOneFrame();
             Time = TimeSpan.FromSeconds(1);
         }
@@ -39,6 +44,12 @@ namespace Rogue_AI.Tests
             GameTime gt = new GameTime(Time, TimeSpan.FromTicks(TimeSpan.TicksPerSecond / 60));
             Update(gt, Pad, Keys);
             Draw(gt);
+        }
+
+        public void Focus(bool Active)
+        {
+            if (Active) OnActivated(this, EventArgs.Empty);
+            else OnDeactivated(this, EventArgs.Empty);
         }
 
         public void Frames(int Count)
