@@ -39,7 +39,6 @@ namespace Rogue_AI
 
         // In-game controls that last from press to release
         bool Placing, Selecting;
-        Vector2 Selecting_Last;
 
         // The world of the running level, kept to show frozen under the pause menu
         RenderTarget2D Level_Frame;
@@ -554,13 +553,12 @@ namespace Rogue_AI
             else if (Pressed.Pressed_A)
             {
                 ObjMgr.SelectionBox.Start(Ret.X, Ret.Y);
-                Selecting_Last = Ret;
                 Selecting = true;
             }
             else if (Selecting && Held.Pressed_A)
             {
-                ObjMgr.SelectionBox.Update(Ret.X - Selecting_Last.X, Ret.Y - Selecting_Last.Y);
-                Selecting_Last = Ret;
+                // The box's end corner is where the reticle stood last frame.
+                ObjMgr.SelectionBox.Update(Ret.X - ObjMgr.SelectionBox.EndX, Ret.Y - ObjMgr.SelectionBox.EndY);
             }
             else if (Selecting)
             {
