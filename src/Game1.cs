@@ -394,11 +394,12 @@ namespace Rogue_AI
             Pressed.Trigger_Right = Held.Trigger_Right && !Last.Trigger_Right;
             Pressed.Thumbs_X = Held.Thumbs_X && !Last.Thumbs_X;
             Pressed.Thumbs_Y = Held.Thumbs_Y && !Last.Thumbs_Y;
-            // The stick's first push counts as the matching D-pad direction.
-            Pressed.Dpad_U = Held.Dpad_U && !Last.Dpad_U || Pressed.Thumbs_Y && Stick_Left.Y > 0;
-            Pressed.Dpad_D = Held.Dpad_D && !Last.Dpad_D || Pressed.Thumbs_Y && Stick_Left.Y < 0;
-            Pressed.Dpad_L = Held.Dpad_L && !Last.Dpad_L || Pressed.Thumbs_X && Stick_Left.X < 0;
-            Pressed.Dpad_R = Held.Dpad_R && !Last.Dpad_R || Pressed.Thumbs_X && Stick_Left.X > 0;
+            // In the menus the stick's first push counts as the matching D-pad direction; in a level it only moves the reticle.
+            bool Menu = GameMgr.State != GameState.Playing;
+            Pressed.Dpad_U = Held.Dpad_U && !Last.Dpad_U || Menu && Pressed.Thumbs_Y && Stick_Left.Y > 0;
+            Pressed.Dpad_D = Held.Dpad_D && !Last.Dpad_D || Menu && Pressed.Thumbs_Y && Stick_Left.Y < 0;
+            Pressed.Dpad_L = Held.Dpad_L && !Last.Dpad_L || Menu && Pressed.Thumbs_X && Stick_Left.X < 0;
+            Pressed.Dpad_R = Held.Dpad_R && !Last.Dpad_R || Menu && Pressed.Thumbs_X && Stick_Left.X > 0;
         }
 
         void Update_Menu()

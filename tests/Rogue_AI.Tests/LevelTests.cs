@@ -115,15 +115,18 @@ namespace Rogue_AI.Tests
         }
 
         [Fact]
-        public void A_drag_selects_then_the_dpad_upgrades_and_X_sells()
+        public void A_drag_selects_then_the_dpad_not_the_left_stick_upgrades_and_X_sells()
         {
             using (TestGame Game = Started(3))
             {
                 Building Solar = Game.ObjMgr.Buildings.First(b => b.Type == Building_Type.Solar);
-                Game.ObjMgr.Resources.Minerals = 500;
+                Game.ObjMgr.Resources.Minerals = Game.ObjMgr.Resources.Minerals_Max;
                 Drag_Select(Game, Screen(Game, Solar) - new Vector2(20, 20), Keys.D, Keys.S, 3);
                 Assert.True(Solar.Selected);
                 Assert.Equal(1, Game.ObjMgr.Selections);
+                Game.Press(Keys.A);
+                Assert.Equal(1, Solar.Level);
+                Assert.Equal(Game.ObjMgr.Resources.Minerals_Max, Game.ObjMgr.Resources.Minerals);
                 Game.Press(Keys.Left);
                 Assert.Equal(2, Solar.Level);
                 Game.Press(Keys.X);
