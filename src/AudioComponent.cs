@@ -29,8 +29,8 @@ namespace Rogue_AI
             }
             catch (System.Exception)
             {
-                // If any bank fails to load, the component is disabled; Update and Play then do
-                // nothing.
+                // If any bank fails to load, the component is disabled; Update, Play, Stop, Pause,
+                // Resume and Set_Volume then do nothing.
                 Enabled = false;
             }
 
@@ -92,7 +92,7 @@ namespace Rogue_AI
         public void Stop()
         {
             // Needs an earlier Play; CurrentCue is null before that.
-            CurrentCue.Stop(AudioStopOptions.Immediate);
+            if (Enabled) CurrentCue.Stop(AudioStopOptions.Immediate);
         }
 
         /// <summary>
@@ -100,7 +100,7 @@ namespace Rogue_AI
         /// </summary>
         public void Pause()
         {
-            CurrentCue.Pause();
+            if (Enabled) CurrentCue.Pause();
         }
 
         /// <summary>
@@ -108,7 +108,7 @@ namespace Rogue_AI
         /// </summary>
         public void Resume()
         {
-            CurrentCue.Resume();
+            if (Enabled) CurrentCue.Resume();
         }
 
         /// <summary>
@@ -118,7 +118,7 @@ namespace Rogue_AI
         public void Set_Volume(float Volume)
         {
             // Sets volume for every cue in the Music category.
-            category.SetVolume(Volume);
+            if (Enabled) category.SetVolume(Volume);
         }
 
         #endregion

@@ -695,9 +695,7 @@ namespace Rogue_AI
             }
             if (Hud.Update_Minimap)
             {
-                Texture2D Old_Dots = Hud.Tex_Minimap_Dots;
                 Hud.Update_Minimap_Dots(ObjMgr.Ships, ObjMgr.Buildings, ObjMgr.Minerals, graphics);
-                if (Old_Dots != null) Old_Dots.Dispose();
                 Hud.Update_Minimap = false;
                 Hud.Minimap_Ready = true;
             }

@@ -346,18 +346,20 @@ namespace Rogue_AI
             Targeting_Ret_Origin.X = Tex_Targeting_Ret.Width / 2;
             Targeting_Ret_Origin.Y = Tex_Targeting_Ret.Height / 2;
             // Magic numbers
-            Targeting_Ret_Pos = new Vector2(Side_Right - Side_Left,Side_Bottom - Side_Top) / 2;
+            Targeting_Ret_Pos = new Vector2(Side_Right + Side_Left,Side_Bottom + Side_Top) / 2;
             Targeting_Ret_Speed = 15;
         }
 
         /// <summary>
-        /// Builds a fresh texture on every call, so frequent calls allocate a new one each time.
+        /// Builds a fresh texture on every call, so frequent calls allocate a new one each time; the
+        /// one before is disposed.
         /// Pixels left at 0 are fully transparent, so only the dots show over the background.
         /// </summary>
         public void Update_Minimap_Dots(List<Ship> Ships, List<Building> Buildings,
             List<Mineral> Minerals, GraphicsDeviceManager InGraphics)
         {
             // One texel per minimap pixel, 185x139.
+            if (Tex_Minimap_Dots != null) Tex_Minimap_Dots.Dispose();
             Tex_Minimap_Dots = new Texture2D(InGraphics.GraphicsDevice, (int)Minimap_Size.X, (int)Minimap_Size.Y);
             uint[] MinimapArr = new uint[Tex_Minimap_Dots.Width * Tex_Minimap_Dots.Height];
             int px, py, xpos;
@@ -433,6 +435,7 @@ namespace Rogue_AI
             int MMWidth = (int)Math.Round(Minimap_Size.X / LevelWidth);
             int MMHeight = (int)Math.Round(Minimap_Size.Y / LevelHeight);
 
+            if (Tex_Minimap_Screen != null) Tex_Minimap_Screen.Dispose();
             Tex_Minimap_Screen = new Texture2D(InGraphics.GraphicsDevice,MMWidth,MMHeight);
             uint[] MinimapArr = new uint[MMWidth*MMHeight];
             int RightSide = MMWidth-1;

@@ -133,7 +133,7 @@ namespace Rogue_AI {
 			}
 		}
 		public void Draw( SpriteBatch sb, Vector2 PlayerPos ) {
-			sb.Draw( Tex, Pos - PlayerPos, new Rectangle( CurX * Width, CurY * Height, Width, Height ), Color.White, Rot, Origin, 1.0f, SpriteEffects.None, 0.0f );
+			sb.Draw( Tex, Pos - PlayerPos, new Rectangle( CurX * Width, CurY * Height, Width, Height ), Color.White, DrawRot, Origin, 1.0f, SpriteEffects.None, 0.0f );
 
 			// Draw also advances FrameDelay, so animation pace depends on both Move and Draw
 			// calls.
@@ -147,7 +147,7 @@ namespace Rogue_AI {
 					CurX = 0;
 					CurY++;
 				}
-				if( CurY * 5 + CurX == FinalFrame ) {
+				if( CurY * 4 + CurX == FinalFrame ) {
 					CurX = 0;
 					CurY = 0;
 				}

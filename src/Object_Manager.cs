@@ -1423,6 +1423,11 @@ namespace Rogue_AI
                                 xCurB.Clear_Target();
                             }
                         }
+                        // A turret's beam at a cruiser missile follows it while it stays in range.
+                        else if ((xCurCMis = Get_Cruiser_Missile_By_Id(xCurB.Target_ID)) != null && Vector2.Distance(xCurB.Pos, xCurCMis.Pos) <= xCurB.Weapon_Range * xCurB.Modifier_Range)
+                        {
+                            xCurB.Update_Target(xCurCMis, Vector2.Distance(xCurB.Pos, xCurCMis.Pos));
+                        }
                         else
                         {
                             xCurB.Clear_Target();
@@ -1456,8 +1461,14 @@ namespace Rogue_AI
                                 xCurS = Get_Ship_By_Id(xCurB.Target_ID);
                             }
                             // No live ship for the stored id (the ship was destroyed or removed)
-                            // clears the target, so the weapon code never fires at a stale id.
-                            if (xCurS == null) { xCurB.Clear_Target(); continue; }
+                            // clears the target, so the weapon code never fires at a stale id,
+                            // unless the id is a turret's cruiser missile that is still in range.
+                            if (xCurS == null)
+                            {
+                                xCurCMis = Get_Cruiser_Missile_By_Id(xCurB.Target_ID);
+                                if (xCurCMis == null || Vector2.Distance(xCurB.Pos, xCurCMis.Pos) > xCurB.Weapon_Range * xCurB.Modifier_Range) { xCurB.Clear_Target(); }
+                                continue;
+                            }
                             xfDistance = Vector2.Distance(xCurB.Pos, xCurS.Pos);
                             if (xfDistance <= xCurB.Weapon_Range * xCurB.Modifier_Range)
                             {
@@ -2070,10 +2081,10 @@ namespace Rogue_AI
                 if (xCurB.MinerNoResources) { Hud.Show_Sell_Mineral = true; }
                 if (xCurB.Type == Building_Type.Energy_Node) { continue; }
                 if (xCurB.Type == Building_Type.Freeze_Ray && xCurB.Cooling_Down) { continue; }
-                // Rotation stays in the range 0 to 2π; values past π wrap down and negative values
+                // Rotation stays in the range 0 to 2π; values past 2π wrap down and negative values
                 // wrap up.
                 xCurB.Rot += xCurB.RotDir;
-                if (xCurB.Rot > Math.PI)
+                if (xCurB.Rot > MathHelper.TwoPi)
                 {
                     xCurB.Rot -= MathHelper.TwoPi;
                 }

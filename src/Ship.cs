@@ -449,10 +449,10 @@ namespace Rogue_AI
             Launch_Pos_D = Pos;
 
             // The four fighters leave 90 degrees apart, starting from the carrier's current spin.
-            Launch_Pos_A_Rot = (fDrawRot * 360) + 0;
-            Launch_Pos_B_Rot = (fDrawRot * 360) + 90;
-            Launch_Pos_C_Rot = (fDrawRot * 360) + 180;
-            Launch_Pos_D_Rot = (fDrawRot * 360) + 270;
+            Launch_Pos_A_Rot = MathHelper.ToDegrees(fDrawRot) + 0;
+            Launch_Pos_B_Rot = MathHelper.ToDegrees(fDrawRot) + 90;
+            Launch_Pos_C_Rot = MathHelper.ToDegrees(fDrawRot) + 180;
+            Launch_Pos_D_Rot = MathHelper.ToDegrees(fDrawRot) + 270;
             // Each angle is brought down by 360 if it exceeds 180. Only a single wrap is applied.
             if (Launch_Pos_A_Rot > 180)
                 Launch_Pos_A_Rot -= 360;

@@ -47,8 +47,8 @@ namespace Rogue_AI
         public void Rotate()
         {
             Rot += RotAmt;
-            if (Rot > 360)
-                Rot -= 360;
+            if (Rot > MathHelper.TwoPi)
+                Rot -= MathHelper.TwoPi;
         }
 
         public void Move()

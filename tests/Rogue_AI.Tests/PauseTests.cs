@@ -118,7 +118,7 @@ namespace Rogue_AI.Tests
                 Assert.True(Game.LevelMgr.LevelsCompleted[3]);
                 Assert.Equal(1, Game.LevelMgr.LevelsCompleted.Count(l => l));
                 Assert.Equal(new[] { 10, 1270, 0, 720 }, new[] { Game.Hud.Side_Left, Game.Hud.Side_Right, Game.Hud.Side_Top, Game.Hud.Side_Bottom });
-                Assert.Equal(new Vector2(630, 360), Game.Hud.Targeting_Ret_Pos);
+                Assert.Equal(new Vector2(640, 360), Game.Hud.Targeting_Ret_Pos);
                 Assert.False(Game.Hud.Paused_Options_BuildDesc_On);
                 Assert.Equal(0.9f, Game.ObjMgr.Global_Music_Volume);
             }

@@ -2,11 +2,12 @@ using System;
 using System.Linq;
 using System.Reflection;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
 using Xunit;
 
 namespace Rogue_AI.Tests
 {
-    /// <summary>One test per slip of issue 6, grouped by the class that holds the slip.</summary>
+    /// <summary>One test per slip of issues 6 and 13, grouped by the class that holds the slip.</summary>
     public class SlipTests
     {
         static void Play(Action<TestGame> Test)
@@ -32,8 +33,53 @@ namespace Rogue_AI.Tests
             }
         }
 
+        public class MissileSlips
+        {
+            [Fact]
+            public void A_missile_is_drawn_turned_by_its_angle_in_radians()
+            {
+                Play(Game =>
+                {
+                    GraphicsDevice G = Game.GraphicsDevice;
+                    Texture2D White = new Texture2D(G, 17, 17);
+                    White.SetData(Enumerable.Repeat(Color.White, 17 * 17).ToArray());
+                    RenderTarget2D Target = new RenderTarget2D(G, 40, 40);
+                    G.SetRenderTarget(Target);
+                    G.Clear(Color.Transparent);
+                    SpriteBatch sb = new SpriteBatch(G);
+                    sb.Begin();
+                    new Missile(10, 0, new Vector2(20, 20), new Vector2(500, 20), "LRM", White).Draw(sb, Vector2.Zero);
+                    sb.End();
+                    G.SetRenderTarget(null);
+                    Color[] Pixels = new Color[40 * 40];
+                    Target.GetData(Pixels);
+                    // Heading right, the frame is turned a quarter turn and stays a 17x17 square
+                    // around its centre; turned by the angle in degrees read as radians, its
+                    // corners would reach past 11 pixels.
+                    Assert.All(Enumerable.Range(0, Pixels.Length).Where(i => Pixels[i].A > 0),
+                        i => Assert.InRange(Math.Max(Math.Abs(i % 40 - 20), Math.Abs(i / 40 - 20)), 0, 9));
+                });
+            }
+        }
+
         public class Object_ManagerSlips
         {
+            [Fact]
+            public void A_ready_turret_off_its_full_scan_keeps_a_cruiser_missile_in_range()
+            {
+                Play(Game =>
+                {
+                    Object_Manager O = Game.ObjMgr;
+                    Building Turret = Add(O, 500, 500, Building_Type.Turret);
+                    Add(O, 900, 900, Building_Type.Solar);
+                    Turret.Powered = true;
+                    O.Create_Cruiser_Missile(new Vector2(600, 500), new Vector2(500, 500), 0);
+                    O.Update_Building_Targeting_FullScan = O.Buildings.IndexOf(Turret); // the next scan is the Solar's
+                    O.Update_Building_Targeting(16);
+                    Assert.Equal(O.CruiserMissiles[0].ID, Turret.Target_ID);
+                });
+            }
+
             [Fact]
             public void Modifiers_on_a_miner_do_not_pile_up()
             {

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using Microsoft.Xna.Framework.Audio;
@@ -37,6 +39,28 @@ namespace Rogue_AI.Tests
                 Game.Frames(3);
                 Assert.Equal(GameState.Main_Menu, Game.GameMgr.State);
                 Assert.True(Game.Logic.GameRunning);
+            }
+        }
+
+        [Fact]
+        public void Without_its_music_banks_the_game_starts_pauses_and_resumes_silent()
+        {
+            string Bank = Path.Combine(AppContext.BaseDirectory, "Content", "Sound", "Music", "Sound Bank.xsb");
+            File.Move(Bank, Bank + ".moved");
+            try
+            {
+                using (TestGame Game = new TestGame())
+                {
+                    Assert.False(Game.Music_Player.Enabled);
+                    Game.Focus(false);
+                    Game.Focus(true);
+                    Game.Frames(3);
+                    Assert.True(Game.Logic.GameRunning);
+                }
+            }
+            finally
+            {
+                File.Move(Bank + ".moved", Bank);
             }
         }
     }
