@@ -7,8 +7,8 @@ using Xunit;
 
 namespace Rogue_AI.Tests
 {
-    /// <summary>One test per slip of issues 6 and 13, grouped by the class that holds the slip.</summary>
-    public class SlipTests
+    /// <summary>Tests of mended faults in the game logic, grouped by the class that holds the code.</summary>
+    public class FixTests
     {
         static void Play(Action<TestGame> Test)
         {
@@ -21,7 +21,7 @@ namespace Rogue_AI.Tests
             return O.Buildings[O.Buildings.Count - 1];
         }
 
-        public class ShipSlips
+        public class ShipFixes
         {
             [Fact]
             public void Retargeting_a_carrier_keeps_its_fighter_launch_going()
@@ -33,7 +33,7 @@ namespace Rogue_AI.Tests
             }
         }
 
-        public class MissileSlips
+        public class MissileFixes
         {
             [Fact]
             public void A_missile_is_drawn_turned_by_its_angle_in_radians()
@@ -62,7 +62,7 @@ namespace Rogue_AI.Tests
             }
         }
 
-        public class Object_ManagerSlips
+        public class Object_ManagerFixes
         {
             [Fact]
             public void A_ready_turret_off_its_full_scan_keeps_a_cruiser_missile_in_range()
@@ -135,7 +135,7 @@ namespace Rogue_AI.Tests
             }
         }
 
-        public class Level_ManagerSlips
+        public class Level_ManagerFixes
         {
             [Fact]
             public void Start_level_resets_the_seconds()
@@ -191,7 +191,7 @@ namespace Rogue_AI.Tests
             }
         }
 
-        public class Main_MenuSlips
+        public class Main_MenuFixes
         {
             [Fact]
             public void Switching_back_to_the_human_campaign_shows_level_1()
