@@ -800,8 +800,7 @@ namespace Rogue_AI
         /// </summary>
         public int Create_Energy_Link_v2(Building A, Building B, float Dist)
         {
-            Energy_Link CurLink = new Energy_Link(A, B, Dist, ID);
-            Energy_Links.Add(CurLink);
+            Energy_Links.Add(new Energy_Link(A, B, Dist, ID));
             ID++;
             return (ID - 1);
         }
@@ -831,17 +830,16 @@ namespace Rogue_AI
 
         public void Create_Cruiser_Missile(Vector2 Start, Vector2 Target, float Rot)
         {
-            Cruiser_Missile CurMis = new Cruiser_Missile(ID, Start, Target, (float)Generic_Rand.Next(6), Rot, "LRM");
-            CruiserMissiles.Add(CurMis);
+            CruiserMissiles.Add(new Cruiser_Missile(ID, Start, Target, Generic_Rand.Next(6), Rot, "LRM"));
             ID++;
         }
         public void Create_SpaceMine(Vector2 CurPos) {
             float Rot = Generic_Rand.Next(360);
             SpaceMines.Add(new SpaceMine(-1, CurPos, Rot, Tex_SpaceMine.Width, Tex_SpaceMine.Height));
         }
-        public void Create_SpaceMine(Vector2 CurPos, int ID) {
+        public void Create_SpaceMine(Vector2 CurPos, int Owner_ID) {
             float Rot = Generic_Rand.Next(360);
-            SpaceMines.Add(new SpaceMine(ID, CurPos, Rot, Tex_SpaceMine.Width, Tex_SpaceMine.Height));
+            SpaceMines.Add(new SpaceMine(Owner_ID, CurPos, Rot, Tex_SpaceMine.Width, Tex_SpaceMine.Height));
         }
         public void Create_Bomber_Bomb(Vector2 iPos, Vector2 iTarget) {
             Bomber_Bombs.Add(new Bomber_Bomb(new Vector2(iPos.X, iPos.Y), new Vector2(iTarget.X, iTarget.Y)));
@@ -856,7 +854,7 @@ namespace Rogue_AI
         /// </summary>
         public void Rebuild_All_Energy_Links()
         {
-            float MaxRange = 0f;
+            float Dist = 0f;
             float LowestDistance = 1000;
             Building ClosestBuilding = null;
 
@@ -894,17 +892,17 @@ namespace Rogue_AI
                         if (!xCurB2.Alive) { continue; }
                         if (xCurB2.Type == Building_Type.Solar)
                         {
-                            MaxRange = Vector2.Distance(xCurB.Pos, xCurB2.Pos);
+                            Dist = Vector2.Distance(xCurB.Pos, xCurB2.Pos);
                             // A distance of zero means the same position, most often the building
                             // itself, so it is skipped rather than linked to itself.
-                            if (MaxRange == 0) { continue; }
+                            if (Dist == 0) { continue; }
                             // Candidates beyond Energy_Link_Range (150 by default) are ignored. If
                             // none is in range, ClosestBuilding stays null and no link is made.
-                            if (MaxRange > Energy_Link_Range) { continue; }
-                            if (MaxRange < LowestDistance)
+                            if (Dist > Energy_Link_Range) { continue; }
+                            if (Dist < LowestDistance)
                             {
                                 ClosestBuilding = xCurB2;
-                                LowestDistance = MaxRange;
+                                LowestDistance = Dist;
                             }
                         }
                     }
@@ -928,13 +926,13 @@ namespace Rogue_AI
                             // may link to a farther source instead, or to none at all.
                             if (!xCurB2.Energy_Links_Maxed)
                             {
-                                MaxRange = Vector2.Distance(xCurB.Pos, xCurB2.Pos);
-                                if (MaxRange == 0) { continue; }
-                                if (MaxRange > Energy_Link_Range) { continue; }
-                                if (MaxRange < LowestDistance)
+                                Dist = Vector2.Distance(xCurB.Pos, xCurB2.Pos);
+                                if (Dist == 0) { continue; }
+                                if (Dist > Energy_Link_Range) { continue; }
+                                if (Dist < LowestDistance)
                                 {
                                     ClosestBuilding = xCurB2;
-                                    LowestDistance = MaxRange;
+                                    LowestDistance = Dist;
                                 }
                             }
                         }
@@ -965,10 +963,10 @@ namespace Rogue_AI
                     {
                         xCurB2 = Buildings[x];
                         if (xCurB2.Type != Building_Type.Energy_Node || !xCurB2.Powered || !xCurB2.Alive) { continue; }
-                        MaxRange = Vector2.Distance(xCurB.Pos, xCurB2.Pos);
-                        if (MaxRange == 0) { continue; }
-                        if (MaxRange > Energy_Link_Range) { continue; }
-                        int CurLinkId = Create_Energy_Link_v2(xCurB, xCurB2, MaxRange);
+                        Dist = Vector2.Distance(xCurB.Pos, xCurB2.Pos);
+                        if (Dist == 0) { continue; }
+                        if (Dist > Energy_Link_Range) { continue; }
+                        int CurLinkId = Create_Energy_Link_v2(xCurB, xCurB2, Dist);
                         xCurB.Add_Energy_Link(CurLinkId);
                         xCurB2.Add_Energy_Link(CurLinkId);
                         xCurB.Powered = true;
@@ -1532,11 +1530,9 @@ namespace Rogue_AI
                                     xCurS = Ships[y];
                                     if (xCurS.Type == Ship_Type.Raider && !xCurS.Raider_Ready) { continue; }
                                     xfDistance = Vector2.Distance(xCurB.Pos, xCurS.Pos);
-                                    {
-                                        if (xfDistance > xCurB.Weapon_Range * xCurB.Modifier_Range) { continue; }
-                                        xCurB.Update_Target(xCurS, xfDistance);
-                                        break;
-                                    }
+                                    if (xfDistance > xCurB.Weapon_Range * xCurB.Modifier_Range) { continue; }
+                                    xCurB.Update_Target(xCurS, xfDistance);
+                                    break;
                                 }
                             }
                         }
@@ -1603,7 +1599,7 @@ namespace Rogue_AI
                         if (!xCurS.HasTarget) { continue; }
                         fDistance = Vector2.Distance(xCurS.Pos, xCurS.TargetPos);
                         if (fDistance > xCurS.Weapon_Range) { continue; }
-                        xCurB = (Building)Get_Building_By_Id(xCurS.Target_ID);
+                        xCurB = Get_Building_By_Id(xCurS.Target_ID);
                         if (xCurB == null) { continue; }
                         if (!xCurB.Alive) { continue; }
                         xCurB.Hit(xCurS.Weapon_Damage);
@@ -1639,7 +1635,7 @@ namespace Rogue_AI
                     if (!xCurS.HasTarget) { continue; }
                     fDistance = Vector2.Distance(xCurS.Pos, xCurS.TargetPos);
                     if (fDistance > xCurS.Weapon_Range) { continue; }
-                    xCurB = (Building)Get_Building_By_Id(xCurS.Target_ID);
+                    xCurB = Get_Building_By_Id(xCurS.Target_ID);
                     if (xCurB == null) { continue; }
                     if (!xCurB.Alive) { continue; }
                     // Starting the charge also starts the cooldown: delay plus 100 to 499 random
@@ -1771,14 +1767,14 @@ namespace Rogue_AI
                         // id that matches no ship is treated as a cruiser missile id.
                         fDistance = Vector2.Distance(xCurB.Pos, xCurB.Target_Pos);
                         if (fDistance > xCurB.Weapon_Range * xCurB.Modifier_Range) { continue; }
-                        Ship TempID = Get_Ship_By_Id(xCurB.Target_ID);
-                        if (TempID != null)
+                        Ship Target_Ship = Get_Ship_By_Id(xCurB.Target_ID);
+                        if (Target_Ship != null)
                         {
                             // Hit returning false means the ship died from this shot, so it is
                             // destroyed here along with its explosion.
-                            if (!TempID.Hit((int)(xCurB.Weapon_Damage * xCurB.Modifier_Damage)))
+                            if (!Target_Ship.Hit((int)(xCurB.Weapon_Damage * xCurB.Modifier_Damage)))
                             {
-                                Destroy_Ship(TempID);
+                                Destroy_Ship(Target_Ship);
                             }
                         }
                         else
@@ -1812,8 +1808,8 @@ namespace Rogue_AI
                     if (xCurB.Cooling_Down) { continue; }
                     fDistance = Vector2.Distance(xCurB.Pos, xCurB.Target_Pos);
                     if (fDistance > xCurB.Weapon_Range * xCurB.Modifier_Range) { continue; }
-                    Ship TempID = Get_Ship_By_Id(xCurB.Target_ID);
-                    if (TempID == null) { continue; }
+                    Ship Target_Ship = Get_Ship_By_Id(xCurB.Target_ID);
+                    if (Target_Ship == null) { continue; }
                     if (xCurB.Type == Building_Type.Missile_Launcher_LRM)
                     {
                         RandomPitch = ((float)Generic_Rand.NextDouble() / 5) + 0.9f; 
@@ -2173,20 +2169,20 @@ namespace Rogue_AI
                 {
                     Range = Damage = 50;
                 }
-                float ClosestDist = 0f;
+                float Dist = 0f;
                 for (int i = 0; i < Buildings.Count; i++)
                 {
                     xCurB = Buildings[i];
-                    ClosestDist = Vector2.Distance(xCurM.Pos, xCurB.Pos);
-                    if (ClosestDist < Range)
+                    Dist = Vector2.Distance(xCurM.Pos, xCurB.Pos);
+                    if (Dist < Range)
                     {
-                        if (ClosestDist / Range < 0.5)
+                        if (Dist / Range < 0.5)
                         {
                             xCurB.Hit(Damage);
                         }
                         else
                         {
-                            xCurB.Hit((int)(Damage - ((ClosestDist / Range) * Damage)));
+                            xCurB.Hit((int)(Damage - ((Dist / Range) * Damage)));
                         }
                     }
                 }
@@ -2206,21 +2202,21 @@ namespace Rogue_AI
             // Weapon_Damage. Mine layers are never damaged by it.
             if (S.Type == Ship_Type.Kamikaze)
             {
-                float ClosestDist = 0f;
+                float Dist = 0f;
                 for (int i = 0; i < Buildings.Count; i++)
                 {
                     xCurB = Buildings[i];
                     if (xCurB.Type == Building_Type.Mine_Chucker) { continue; }
-                    ClosestDist = Vector2.Distance(S.Pos, xCurB.Pos);
-                    if (ClosestDist < S.Weapon_Range)
+                    Dist = Vector2.Distance(S.Pos, xCurB.Pos);
+                    if (Dist < S.Weapon_Range)
                     {
-                        if (ClosestDist / S.Weapon_Range < 0.5)
+                        if (Dist / S.Weapon_Range < 0.5)
                         {
                             xCurB.Hit(S.Weapon_Damage);
                         }
                         else
                         {
-                            xCurB.Hit((int)(S.Weapon_Damage - ((ClosestDist / S.Weapon_Range) * S.Weapon_Damage)));
+                            xCurB.Hit((int)(S.Weapon_Damage - ((Dist / S.Weapon_Range) * S.Weapon_Damage)));
                         }
                     }
                 }
@@ -2240,20 +2236,20 @@ namespace Rogue_AI
         /// </summary>
         public void Destroy_Missile(Missile M)
         {
-            float ClosestDist = 0f;
+            float Dist = 0f;
             for (int i = 0; i < Ships.Count; i++)
             {
                 xCurS = Ships[i];
-                ClosestDist = Vector2.Distance(M.Pos, xCurS.Pos);
-                if (ClosestDist < M.Range)
+                Dist = Vector2.Distance(M.Pos, xCurS.Pos);
+                if (Dist < M.Range)
                 {
-                    if (ClosestDist / M.Range < 0.5)
+                    if (Dist / M.Range < 0.5)
                     {
                         xCurS.Hit(M.Damage);
                     }
                     else
                     {
-                        xCurS.Hit((int)(M.Damage - ((ClosestDist / M.Range) * M.Damage)));
+                        xCurS.Hit((int)(M.Damage - ((Dist / M.Range) * M.Damage)));
                     }
                 }
             }
@@ -2265,21 +2261,21 @@ namespace Rogue_AI
         /// </summary>
         public void Destroy_Cruiser_Missile(Cruiser_Missile M)
         {
-            float ClosestDist = 0f;
+            float Dist = 0f;
             for (int i = 0; i < Buildings.Count; i++)
             {
                 xCurB = Buildings[i];
 
-                ClosestDist = Vector2.Distance(M.Pos, xCurB.Pos);
-                if (ClosestDist < M.Range)
+                Dist = Vector2.Distance(M.Pos, xCurB.Pos);
+                if (Dist < M.Range)
                 {
-                    if (ClosestDist / M.Range < 0.5)
+                    if (Dist / M.Range < 0.5)
                     {
                         xCurB.Hit(M.Damage);
                     }
                     else
                     {
-                        xCurB.Hit((int)(M.Damage - ((ClosestDist / M.Range) * M.Damage)));
+                        xCurB.Hit((int)(M.Damage - ((Dist / M.Range) * M.Damage)));
                     }
                 }
             }
@@ -2291,11 +2287,11 @@ namespace Rogue_AI
         /// Bomber bombs have no falloff: every building inside B.Range takes the full damage.
         /// </summary>
         public void Destroy_Bomb(Bomber_Bomb B) {
-            float ClosestDist = 0f;
+            float Dist = 0f;
             for (int i = 0; i < Buildings.Count; i++) {
                 xCurB = Buildings[i];
-                ClosestDist = Vector2.Distance(B.Pos, xCurB.Pos);
-                if (ClosestDist < B.Range) {
+                Dist = Vector2.Distance(B.Pos, xCurB.Pos);
+                if (Dist < B.Range) {
                     xCurB.Hit(B.Damage);                    
                 }
             }
@@ -2514,13 +2510,13 @@ namespace Rogue_AI
         /// </summary>
         public void Minimap_Scroll(float TouchX, float TouchY)
         {
-            float x = 145f / LevelMgr.Level_Limit_Width;
-            float y = 119f / LevelMgr.Level_Limit_Height;
+            float Scale_X = 145f / LevelMgr.Level_Limit_Width;
+            float Scale_Y = 119f / LevelMgr.Level_Limit_Height;
             float dx; float dy;
-            float tx = TouchX - 1108; if (tx > 165) { dx = 145 / x; }
-            else { dx = tx / x; }
+            float tx = TouchX - 1108; if (tx > 165) { dx = 145 / Scale_X; }
+            else { dx = tx / Scale_X; }
             float ty = TouchY - 618; if (ty > 129) { dy = 0; }
-            else { dy = Math.Abs(ty - 129) / y; }
+            else { dy = Math.Abs(ty - 129) / Scale_Y; }
             PlayerPos.X = dx;
             PlayerPos.Y = dy;
             Cap_View();
@@ -2600,7 +2596,7 @@ namespace Rogue_AI
                                 xCurCat = Cats[b];
                                 glLoadIdentity();
                                 glTranslatef(xCurCat.Pos.X - PlayerPos.X, xCurCat.Pos.Y - PlayerPos.Y, 0);
-                                glRotatef((float)xCurCat.Rot, 0, 0, 1);
+                                glRotatef(xCurCat.Rot, 0, 0, 1);
                                 glScalef(xCurCat.Scale);
                                 glDrawRotated(sb, xCurCat.Tex, xCurCat.Origin);
                                 xCurCat.Move();
@@ -2645,8 +2641,8 @@ namespace Rogue_AI
                             glLoadIdentity();
                             glTranslatef(DrawX, DrawY, 0);
                             float Scale = (Math.Abs(Planet_Transision - 90) / 90f);
-                            float Rotation = (Planet_Transision / 90f);
-                            glTranslatef((Tex_Planet.Width / 2) * Rotation, (Tex_Planet.Height / 2) * Rotation, 0);
+                            float Progress = (Planet_Transision / 90f);
+                            glTranslatef((Tex_Planet.Width / 2) * Progress, (Tex_Planet.Height / 2) * Progress, 0);
                             glScalef(Scale);
                             glDraw(sb, Tex_Planet);
                             GLScale = 1f;
@@ -2734,7 +2730,7 @@ namespace Rogue_AI
                     if ((DrawX < -50) || (DrawX > 1330) || (DrawY < -50) || (DrawY > 800)) { continue; }
                     glLoadIdentity();
                     glTranslatef(DrawX, DrawY, 0);
-                    glRotatef(((CurShip.Rot * RotationTick)), 0, 0, 1);
+                    glRotatef(CurShip.Rot * RotationTick, 0, 0, 1);
                     glDrawRotated(sb, Tex_Fighter, CurShip.Origin);
                 }
                 for (int i = 0; i < Ships.Count; i++)
@@ -2758,7 +2754,7 @@ namespace Rogue_AI
                     {
                         glLoadIdentity();
                         glTranslatef(DrawX, DrawY, 0);
-                        glRotatef(((CurShip.Rot * RotationTick)), 0, 0, 1);
+                        glRotatef(CurShip.Rot * RotationTick, 0, 0, 1);
                         glDrawRotated(sb, Tex_Raider, CurShip.Origin);
                     }
                 }
@@ -2772,7 +2768,7 @@ namespace Rogue_AI
                     if ((DrawX < -50) || (DrawX > 1330) || (DrawY < -50) || (DrawY > 800)) { continue; }
                     glLoadIdentity();
                     glTranslatef(DrawX, DrawY, 0);
-                    glRotatef(((CurShip.Rot * RotationTick)), 0, 0, 1);
+                    glRotatef(CurShip.Rot * RotationTick, 0, 0, 1);
                     switch (CurShip.MineralSize)
                     {
                         case Mineral_Size.Small_Blue:
@@ -2818,7 +2814,7 @@ namespace Rogue_AI
                     }
                     glLoadIdentity();
                     glTranslatef(DrawX, DrawY, 0);
-                    glRotatef(((CurShip.Rot * RotationTick)), 0, 0, 1);
+                    glRotatef(CurShip.Rot * RotationTick, 0, 0, 1);
                     glDrawRotated(sb, Tex_Bomber, CurShip.Origin);
                 }
 
@@ -2832,7 +2828,7 @@ namespace Rogue_AI
                     if ((DrawX < -50) || (DrawX > 1330) || (DrawY < -50) || (DrawY > 800)) { continue; }
                     glLoadIdentity();
                     glTranslatef(DrawX, DrawY, 0);
-                    glRotatef(((CurShip.Rot * RotationTick)), 0, 0, 1);
+                    glRotatef(CurShip.Rot * RotationTick, 0, 0, 1);
                     // Kamikaze blinking: the counter cycles 1..Kamikaze_Counter_Max and the sprite
                     // swaps at 5 and 15. A shorter max (closer to a building) blinks faster.
                     CurShip.Kamikaze_Counter++;
@@ -2865,7 +2861,7 @@ namespace Rogue_AI
                     if ((DrawX < -50) || (DrawX > 1330) || (DrawY < -50) || (DrawY > 800)) { continue; }
                     glLoadIdentity();
                     glTranslatef(DrawX, DrawY, 0);
-                    glRotatef(((CurShip.fDrawRot)), 0, 0, 1);
+                    glRotatef(CurShip.fDrawRot, 0, 0, 1);
                     if (CurShip.Type == Ship_Type.Cruiser_Sm)
                     {
                         glDrawRotated(sb, Tex_Cruiser_Sm, CurShip.Origin);
@@ -2889,24 +2885,24 @@ namespace Rogue_AI
                             Vector2 Origin = new Vector2(Tex_Fighter.Width / 2, Tex_Fighter.Height / 2);
                             glLoadIdentity();
                             glTranslatef(CurShip.Launch_Pos_A.X - PlayerPos.X, CurShip.Launch_Pos_A.Y - PlayerPos.Y, 0);
-                            glRotatef((float)CurShip.Launch_Pos_A_Rot * DrawFromOldRot + (HALF_PI_TIMES_3), 0, 0, 1);
+                            glRotatef(CurShip.Launch_Pos_A_Rot * DrawFromOldRot + (HALF_PI_TIMES_3), 0, 0, 1);
                             glDrawRotated(sb, Tex_Fighter, Origin);
                             glLoadIdentity();
                             glTranslatef(CurShip.Launch_Pos_B.X - PlayerPos.X, CurShip.Launch_Pos_B.Y - PlayerPos.Y, 0);
-                            glRotatef((float)CurShip.Launch_Pos_B_Rot * DrawFromOldRot + (HALF_PI_TIMES_3), 0, 0, 1);
+                            glRotatef(CurShip.Launch_Pos_B_Rot * DrawFromOldRot + (HALF_PI_TIMES_3), 0, 0, 1);
                             glDrawRotated(sb, Tex_Fighter, Origin);
                             glLoadIdentity();
                             glTranslatef(CurShip.Launch_Pos_C.X - PlayerPos.X, CurShip.Launch_Pos_C.Y - PlayerPos.Y, 0);
-                            glRotatef((float)CurShip.Launch_Pos_C_Rot * DrawFromOldRot + (HALF_PI_TIMES_3), 0, 0, 1);
+                            glRotatef(CurShip.Launch_Pos_C_Rot * DrawFromOldRot + (HALF_PI_TIMES_3), 0, 0, 1);
                             glDrawRotated(sb, Tex_Fighter, Origin);
                             glLoadIdentity();
                             glTranslatef(CurShip.Launch_Pos_D.X - PlayerPos.X, CurShip.Launch_Pos_D.Y - PlayerPos.Y, 0);
-                            glRotatef((float)CurShip.Launch_Pos_D_Rot * DrawFromOldRot + (HALF_PI_TIMES_3), 0, 0, 1);
+                            glRotatef(CurShip.Launch_Pos_D_Rot * DrawFromOldRot + (HALF_PI_TIMES_3), 0, 0, 1);
                             glDrawRotated(sb, Tex_Fighter, Origin);
                         }
                         glLoadIdentity();
                         glTranslatef(DrawX, DrawY, 0);
-                        glRotatef(((CurShip.fDrawRot)), 0, 0, 1);
+                        glRotatef(CurShip.fDrawRot, 0, 0, 1);
                         glDrawRotated(sb, Tex_Carrier, CurShip.Origin);
                     }
                 }
@@ -2918,11 +2914,11 @@ namespace Rogue_AI
                 // frames each way.
                 if (Draw_TransColor_DirUp)
                 {
-                    Draw_TransColor += (int)(3 * 6);
+                    Draw_TransColor += 18;
                 }
                 else
                 {
-                    Draw_TransColor -= (int)(3 * 6);
+                    Draw_TransColor -= 18;
                 }
                 if (Draw_TransColor <= 0)
                 {
@@ -3273,7 +3269,7 @@ namespace Rogue_AI
         {
             // Laser alpha fades with the remaining draw frames, from 75% opacity at the start to
             // 0. With max 10 and 4 frames left, that is 0.075*4*255 = 76.
-            Draw_Laser_TransColor = (int)((((float)0.75 / InCur.Weapon_DrawLength_Max) * InCur.Weapon_DrawLength) * 255);
+            Draw_Laser_TransColor = (int)(((0.75f / InCur.Weapon_DrawLength_Max) * InCur.Weapon_DrawLength) * 255);
             GLColor = new Color(Draw_Laser_TransColor, Draw_Laser_TransColor, Draw_Laser_TransColor, Draw_Laser_TransColor);
             fDistance = Vector2.Distance(InCur.Pos, InCur.Target_Pos);
             fAngle = (float)Math.Atan2(InCur.Target_Pos.Y - InCur.Pos.Y, InCur.Target_Pos.X - InCur.Pos.X);
@@ -3310,7 +3306,7 @@ namespace Rogue_AI
 
         void Draw_Fighter_Laser(SpriteBatch sb, Ship InCur, Texture2D Tex)
         {
-            Draw_Laser_TransColor = (int)((((float)0.75 / InCur.Weapon_DrawLength_Max) * InCur.Weapon_DrawLength) * 255);
+            Draw_Laser_TransColor = (int)(((0.75f / InCur.Weapon_DrawLength_Max) * InCur.Weapon_DrawLength) * 255);
             GLColor = new Color(Draw_Laser_TransColor, Draw_Laser_TransColor, Draw_Laser_TransColor, Draw_Laser_TransColor);
             fDistance = Vector2.Distance(InCur.Pos, InCur.TargetPos);
             fAngle = (float)Math.Atan2(InCur.TargetPos.Y - InCur.Pos.Y, InCur.TargetPos.X - InCur.Pos.X);
@@ -3552,14 +3548,14 @@ namespace Rogue_AI
         /// </summary>
         public void Selection_Select_UnitType_OnScreen()
         {
-            Building SelectedType = null;
+            Building First_Selected = null;
             int i;
             for (i = 0; i < Buildings.Count; i++)
             {
                 xCurB = Buildings[i];
-                if (xCurB.Selected) { SelectedType = xCurB; break; }
+                if (xCurB.Selected) { First_Selected = xCurB; break; }
             }
-            if (SelectedType == null) { return; }
+            if (First_Selected == null) { return; }
             float xPos = PlayerPos.X;
             float yPos = PlayerPos.Y;
             float xEndPos = PlayerPos.X + ViewWidth;
@@ -3581,7 +3577,7 @@ namespace Rogue_AI
             for (i = 0; i < Buildings.Count; i++)
             {
                 xCurB = Buildings[i];
-                if (xCurB.Type != SelectedType.Type) { continue; }
+                if (xCurB.Type != First_Selected.Type) { continue; }
                 if ((xCurB.Pos.X > xPos) && (xCurB.Pos.X < xEndPos))
                 {
                     if ((xCurB.Pos.Y > yPos) && (xCurB.Pos.Y < yEndPos))
@@ -3790,17 +3786,17 @@ namespace Rogue_AI
         public bool No_Buildings_Left()
         {
             if (Buildings.Count == 0) { return true; }
-            Boolean Test = true;
+            Boolean None_Left = true;
             for (int i = 0; i < Buildings.Count; i++)
             {
                 xCurB = Buildings[i];
                 if (xCurB.Alive && xCurB.Type != Building_Type.Mine_Chucker)
                 {
-                    Test = false;
+                    None_Left = false;
                     break;
                 }
             }
-            return Test;
+            return None_Left;
         }
         public int Get_Num_Active_Buildings()
         {
