@@ -55,7 +55,7 @@ namespace Rogue_AI
         Objective xCurO;
         Building xCurB;
         float fDistance;
-        Vector2 Spawn_Raiders_Vector = default(Vector2);
+        Vector2 Spawn_Raiders_Vector;
 
         public int ePlanet_Destroyed = 500;
         public int eDarkTurret_Charging = 501;
@@ -1192,31 +1192,31 @@ namespace Rogue_AI
 
                 if (CallAttack)
                 {
-                    int Rlocal = 0;
-                    // Rlocal picks how many groups the wave is split into. It is 1 before 50 s,
+                    int Groups = 0;
+                    // Groups is the number of groups the wave is split into. It is 1 before 50 s,
                     // 1..2 before 90 s, and 1..4 afterwards.
                     if (Seconds < 50)
-                        Rlocal = 1;
+                        Groups = 1;
                     else if (Seconds < 90)
-                        Rlocal = Rand(1) + 1;
+                        Groups = Rand(1) + 1;
                     else
-                        Rlocal = Rand(3) + 1;
+                        Groups = Rand(3) + 1;
 
-                    if (Rlocal == 1)
+                    if (Groups == 1)
                         Spawn_Fighters(fighters, Vector2.Zero, 0);
-                    if (Rlocal == 2)
+                    if (Groups == 2)
                     {
                         // Integer division: with fighters = 9, the groups are 4+Rand(1) and 4.
                         Spawn_Fighters((fighters / 2) + Rand(fighters / 5), Vector2.Zero, 0);
                         Spawn_Fighters(fighters / 2, Vector2.Zero, 0);
                     }
-                    if (Rlocal == 3)
+                    if (Groups == 3)
                     {
                         Spawn_Fighters((fighters / 3) + Rand(fighters / 5), Vector2.Zero, 0);
                         Spawn_Fighters((fighters / 3) + Rand(fighters / 4), Vector2.Zero, 0);
                         Spawn_Fighters(fighters / 3, Vector2.Zero, 0);
                     }
-                    if (Rlocal == 4)
+                    if (Groups == 4)
                     {
                         Spawn_Fighters(fighters / 3, Vector2.Zero, 0);
                         Spawn_Fighters((fighters / 4) + Rand(fighters / 7), Vector2.Zero, 0);
@@ -1669,24 +1669,24 @@ namespace Rogue_AI
                     }
 
                     // Fireworks
-                    bool CallAttack = false, CallAttack2 = false, CallAttack3 = false;
+                    bool CallFighters = false, CallBombers = false, CallRaiders = false;
                     if (isEasy())
                     {
-                        CallAttack = xCurO.Amount % 6 == 0;
-                        CallAttack2 = xCurO.Amount % 15 == 0;
-                        CallAttack3 = xCurO.Amount % 12 == 0;
+                        CallFighters = xCurO.Amount % 6 == 0;
+                        CallBombers = xCurO.Amount % 15 == 0;
+                        CallRaiders = xCurO.Amount % 12 == 0;
                     }
                     else if (isNormal())
                     {
-                        CallAttack = xCurO.Amount % 4 == 0;
-                        CallAttack2 = xCurO.Amount % 9 == 0;
-                        CallAttack3 = xCurO.Amount % 7 == 0;
+                        CallFighters = xCurO.Amount % 4 == 0;
+                        CallBombers = xCurO.Amount % 9 == 0;
+                        CallRaiders = xCurO.Amount % 7 == 0;
                     }
                     else if (isHard())
                     {
-                        CallAttack = xCurO.Amount % 3 == 0;
-                        CallAttack2 = xCurO.Amount % 7 == 0;
-                        CallAttack3 = xCurO.Amount % 5 == 0;
+                        CallFighters = xCurO.Amount % 3 == 0;
+                        CallBombers = xCurO.Amount % 7 == 0;
+                        CallRaiders = xCurO.Amount % 5 == 0;
                     }
 
                     // After 100 s remain, extra random waves fire whenever the remaining time is a
@@ -1694,7 +1694,7 @@ namespace Rogue_AI
                     // s.
                     if (xCurO.Amount < 100)
                     {
-                        if (CallAttack) // Spawn Fighters
+                        if (CallFighters) // Spawn Fighters
                         {
                             Vector2 thePos = Get_Random_Spawn_Area(0);
                             // Spawns 3..10 fighters around a single edge point.
@@ -1705,13 +1705,13 @@ namespace Rogue_AI
 
                     if (xCurO.Amount < 80)
                     {
-                        if (CallAttack3) // Spawn Random Raiders
+                        if (CallRaiders) // Spawn Random Raiders
                             Spawn_Raiders(Rand(3) + 3, 250, 500, 800);
                     }
 
                     if (xCurO.Amount < 60)
                     {
-                        if (CallAttack2) // Spawn Bombers
+                        if (CallBombers) // Spawn Bombers
                             Spawn_Bombers(Rand(3) + 2, Get_Random_Spawn_Area(250), 300);
                     }
                 }
@@ -3145,18 +3145,18 @@ namespace Rogue_AI
         {
             float XPos = 0;
             float YPos = 0;
-            bool Above = false;
-            bool Below = false;
+            bool At_Bottom = false;
+            bool At_Right = false;
             bool Vert = false;
 
             // Rand(3) gives 0..3. Cases 0 and 1 spawn on the left or right edge, cases 2 and 3 on
             // the top or bottom edge.
             switch (Rand(3))
             {
-                case 0: Below = false; Vert = false; break;
-                case 1: Below = true; Vert = false; break;
-                case 2: Above = false; Vert = true; break;
-                case 3: Above = true; Vert = true; break;
+                case 0: At_Right = false; Vert = false; break;
+                case 1: At_Right = true; Vert = false; break;
+                case 2: At_Bottom = false; Vert = true; break;
+                case 3: At_Bottom = true; Vert = true; break;
             }
 
             if (Vert)
@@ -3164,7 +3164,7 @@ namespace Rogue_AI
                 // X ranges from -250 to the map width + 250, so edge spawns can sit just past
                 // either corner.
                 XPos = (Rand((int)SpawnAreaFactor.X + 500)) - 250;
-                if (Above)
+                if (At_Bottom)
                     YPos = SpawnAreaFactor.Y + Rand(Randomness);
                 else
                     YPos = 0 - Rand(Randomness);
@@ -3172,7 +3172,7 @@ namespace Rogue_AI
             else
             {
                 YPos = (Rand((int)SpawnAreaFactor.Y + 500)) - 250;
-                if (Below)
+                if (At_Right)
                     XPos = SpawnAreaFactor.X + Rand(Randomness);
                 else
                     XPos = 0 - Rand(Randomness);
@@ -3263,7 +3263,7 @@ namespace Rogue_AI
         /// A Where of Vector2.Zero means "pick a random edge spawn point". A real spawn at the
         /// exact origin cannot be requested.
         /// </summary>
-        private void Spawn_Fighters(int Number, Vector2 Where, int Rand)
+        private void Spawn_Fighters(int Number, Vector2 Where, int Randomness)
         {
             // Squad escorts are announced once by Create_Cruiser_Squad. This suppresses a separate
             // "Fighters" line for each escort.
@@ -3279,13 +3279,13 @@ namespace Rogue_AI
             // Every fighter in one call scatters from the same base point.
             for (int i = 0; i < Number; i++)
             {
-                ObjMgr.Create_Fighter(Randomize_Vector(Pos, Rand == 0 ? 200 : Rand));
+                ObjMgr.Create_Fighter(Randomize_Vector(Pos, Randomness == 0 ? 200 : Randomness));
                 if (CreateSquad)
                     ObjMgr.Ships[ObjMgr.Ships.Count - 1].Movement_Speed = SquadSpeed;
             }
         }
 
-        private void Spawn_Bombers(int Number, Vector2 Where, int Rand)
+        private void Spawn_Bombers(int Number, Vector2 Where, int Randomness)
         {
             // Unlike fighters, bombers are always announced, including from squads.
             Hud.Textbox_Add(Number, "Bombers");
@@ -3296,7 +3296,7 @@ namespace Rogue_AI
                 Pos = Get_Random_Spawn_Area(0);
 
             for (int i = 0; i < Number; i++)
-                ObjMgr.Create_Bomber(Randomize_Vector(Pos, Rand == 0 ? 200 : Rand));
+                ObjMgr.Create_Bomber(Randomize_Vector(Pos, Randomness == 0 ? 200 : Randomness));
         }
 
         /// <summary>
@@ -3304,10 +3304,10 @@ namespace Rogue_AI
         /// from the base as the match goes on. For example, at 120 s with (150, 250, 500), the
         /// values become 210 / 310..560.
         /// </summary>
-        public void Spawn_Raiders(int Number, int CurRand, int Min, int Max)
+        public void Spawn_Raiders(int Number, int Randomness, int Min, int Max)
         {
             bool UnSafe = true;
-            CurRand += Seconds / 2;
+            Randomness += Seconds / 2;
             Min += Seconds / 2;
             Max += Seconds / 2;
 
@@ -3335,10 +3335,10 @@ namespace Rogue_AI
 
             Hud.Textbox_Add(Number, "Raiders");
             for (int i = 0; i < Number; i++)
-                ObjMgr.Create_Raider(Randomize_Vector(Spawn_Raiders_Vector, CurRand == 0 ? 200 : CurRand));
+                ObjMgr.Create_Raider(Randomize_Vector(Spawn_Raiders_Vector, Randomness == 0 ? 200 : Randomness));
         }
 
-        private void Spawn_Kamikazes(int Number, Vector2 Where, int Rand)
+        private void Spawn_Kamikazes(int Number, Vector2 Where, int Randomness)
         {
             Hud.Textbox_Add(Number, "Kamikazes");
             Vector2 Pos;
@@ -3348,10 +3348,10 @@ namespace Rogue_AI
                 Pos = Get_Random_Spawn_Area(0);
 
             for (int i = 0; i < Number; i++)
-                ObjMgr.Create_Kamikaze(Randomize_Vector(Pos, Rand == 0 ? 200 : Rand));
+                ObjMgr.Create_Kamikaze(Randomize_Vector(Pos, Randomness == 0 ? 200 : Randomness));
         }
 
-        private void Spawn_Cruisers(int Number, Vector2 Where, int Rand, Ship_Type Type)
+        private void Spawn_Cruisers(int Number, Vector2 Where, int Randomness, Ship_Type Type)
         {
             // Cruiser types other than these two are spawned without an announcement.
             if (Type == Ship_Type.Cruiser_Sm)
@@ -3366,10 +3366,10 @@ namespace Rogue_AI
                 Pos = Get_Random_Spawn_Area(0);
 
             for (int i = 0; i < Number; i++)
-                ObjMgr.Create_Cruiser(Randomize_Vector(Pos, Rand == 0 ? 200 : Rand), Type);
+                ObjMgr.Create_Cruiser(Randomize_Vector(Pos, Randomness == 0 ? 200 : Randomness), Type);
         }
 
-        private void Spawn_Carriers(int Number, Vector2 Where, int Rand)
+        private void Spawn_Carriers(int Number, Vector2 Where, int Randomness)
         {
             Hud.Textbox_Add(Number, "Carriers");
             Vector2 Pos;
@@ -3379,7 +3379,7 @@ namespace Rogue_AI
                 Pos = Get_Random_Spawn_Area(0);
 
             for (int i = 0; i < Number; i++)
-                ObjMgr.Create_Carrier(Randomize_Vector(Pos, Rand == 0 ? 200 : Rand));
+                ObjMgr.Create_Carrier(Randomize_Vector(Pos, Randomness == 0 ? 200 : Randomness));
         }
 
         /// <summary>
