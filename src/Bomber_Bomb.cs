@@ -7,7 +7,7 @@ namespace Rogue_AI {
 	/// </summary>
 	public class Bomber_Bomb {
 		public Vector2 Pos, Target, Origin;
-		private Vector2 MathVector;
+		private Vector2 Heading;
 
 		public int Damage, Range;
 		public int Movement_Speed;
@@ -30,7 +30,7 @@ namespace Rogue_AI {
 			
 			Rot = (float)( Math.Atan2( ( Target.Y ) - ( Pos.Y ), ( ( Target.X ) - ( Pos.X ) ) ) - ( Math.PI / 2.0 ) );
 			// Unit heading computed once, so the bomb never steers.
-			MathVector = new Vector2( -(float)Math.Sin( Rot ), (float)Math.Cos( Rot ) );
+			Heading = new Vector2( -(float)Math.Sin( Rot ), (float)Math.Cos( Rot ) );
 
 			Movement_Speed = 5;
 
@@ -46,8 +46,8 @@ namespace Rogue_AI {
 			fDistance = Vector2.Distance( Pos, Target );
 
 			if( fDistance > Movement_Speed ) {
-				Pos.X += MathVector.X * Movement_Speed;
-				Pos.Y += MathVector.Y * Movement_Speed;
+				Pos.X += Heading.X * Movement_Speed;
+				Pos.Y += Heading.Y * Movement_Speed;
 			}
 			else {
 				Finished = true;

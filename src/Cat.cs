@@ -46,10 +46,10 @@ namespace Rogue_AI {
 
 			// Target lands in a square of side PlanetWidth/1.4 starting PlanetWidth/2.5 left and
 			// up of InTarget; for width 100, between -40 and +31.4.
-			float MaxMin = PlanetWidth / 1.4f;
-			float Subt = PlanetWidth / 2.5f;
+			float Spread = PlanetWidth / 1.4f;
+			float Corner_Offset = PlanetWidth / 2.5f;
 
-			Target = new Vector2( ( InTarget.X - ( Subt ) ) + ( ( (float)rand.NextDouble() * MaxMin ) ), ( InTarget.Y - ( Subt ) ) + ( ( (float)rand.NextDouble() * MaxMin ) ) );
+			Target = new Vector2( ( InTarget.X - ( Corner_Offset ) ) + ( ( (float)rand.NextDouble() * Spread ) ), ( InTarget.Y - ( Corner_Offset ) ) + ( ( (float)rand.NextDouble() * Spread ) ) );
 
 			Scale = 0.4f;
 			Rot = (float)rand.NextDouble() - 0.5f;

@@ -93,17 +93,17 @@ namespace Rogue_AI {
 			fDistance = Vector2.Distance( Pos, TargetPos );
 
 			// Bearing to the target in degrees.
-			float Target =  (float)( Math.Atan2( ( TargetPos.Y ) - ( Pos.Y ), ( ( TargetPos.X ) - ( Pos.X ) ) ) * 180.0f / Math.PI );
+			float Bearing =  (float)( Math.Atan2( ( TargetPos.Y ) - ( Pos.Y ), ( ( TargetPos.X ) - ( Pos.X ) ) ) * 180.0f / Math.PI );
 			int Left = 0, Right = 0;
 			bool LeftDone = false, RightDone = false;
 
-			int tGot = (int)Target, tMine = (int)Rot;
-			if( tGot != tMine ) {
+			int Target_Deg = (int)Bearing, Rot_Deg = (int)Rot;
+			if( Target_Deg != Rot_Deg ) {
 				// Walks outward from the target bearing both ways until it meets the current
 				// heading, to find which side it is on.
 				for( int i = 0; i < 360; i++ ) {
-					Left = tGot - i;
-					Right = tGot + i;
+					Left = Target_Deg - i;
+					Right = Target_Deg + i;
 
 					// Wraps by 361, matching the wrap of Rot below.
 					if( Left <= -181 ) {
@@ -113,10 +113,10 @@ namespace Rogue_AI {
 						Right -= 361;
 					}
 
-					if( Left == tMine ) {
+					if( Left == Rot_Deg ) {
 						LeftDone = true;
 					}
-					if( Right == tMine ) {
+					if( Right == Rot_Deg ) {
 						RightDone = true;
 					}
 
@@ -144,12 +144,12 @@ namespace Rogue_AI {
 			}
 
 			// Degrees back to radians for movement.
-			float R = Rot * ROT_FACTOR;
+			float Rot_Rad = Rot * ROT_FACTOR;
 
-			DrawRot = R + DRAW_FACTOR;
+			DrawRot = Rot_Rad + DRAW_FACTOR;
 			if( fDistance > Movement_Speed ) {
-				Pos.X += (float)Math.Cos( R ) * Movement_Speed;
-				Pos.Y += (float)Math.Sin( R ) * Movement_Speed;
+				Pos.X += (float)Math.Cos( Rot_Rad ) * Movement_Speed;
+				Pos.Y += (float)Math.Sin( Rot_Rad ) * Movement_Speed;
 			}
 			else {
 				Finished = true;

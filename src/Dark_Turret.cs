@@ -28,7 +28,7 @@ namespace Rogue_AI {
 		public bool CatsLaunched;
 
 
-		private float WidthB;
+		private float Half_Width;
 
 
 		public Vector2 bPos;
@@ -68,9 +68,9 @@ namespace Rogue_AI {
 			Width = Tex.Width;
 			Height = Tex.Height;
 
-			WidthB = Width / 2.0f;
+			Half_Width = Width / 2.0f;
 
-			Origin = new Vector2( WidthB, WidthB );
+			Origin = new Vector2( Half_Width, Half_Width );
 
 			Percent_Per_Power = 0.0111f;
 			Power_Max_Per_Tick = 10.0f;
@@ -151,8 +151,8 @@ namespace Rogue_AI {
 			bRot = (float)Math.Atan2( ( Target.Y ) - ( bPos.Y ), ( ( Target.X ) - ( bPos.X ) ) ) ;
 			bRot -= HALF_PI;
 			
-			float AngleX = -(float)Math.Sin( bRot );
-			float AngleY = (float)Math.Cos( bRot );
+			float Dir_X = -(float)Math.Sin( bRot );
+			float Dir_Y = (float)Math.Cos( bRot );
 			bRot *= ROT_FACTOR;
 
 			// Moves one unit at a time, Movement_Speed steps per tick, so the trail records every
@@ -161,8 +161,8 @@ namespace Rogue_AI {
 				// fDistance is measured once before the loop, so the bullet can end up to
 				// Movement_Speed units nearer than that check implies.
 				if( fDistance > Movement_Speed ) {
-					bPos.X += AngleX * (1.0f);
-					bPos.Y += AngleY * (1.0f);
+					bPos.X += Dir_X;
+					bPos.Y += Dir_Y;
 
 					Trail.Update_Pos( bPos.X, bPos.Y );
 				}
@@ -185,7 +185,7 @@ namespace Rogue_AI {
 
 		private int Size, HalfSize;
 		private int Animations, Columns, Rows;
-		private float x1, y1;
+		private float Corner_X, Corner_Y;
 		private List<float> Vertices;
 
 		public Vector2 Pos;
@@ -203,14 +203,14 @@ namespace Rogue_AI {
 			Rows = InRows;
 
 			Vertices = new List<float>();
-			x1 = Pos.X - HalfSize;
-			y1 = Pos.Y - HalfSize;
+			Corner_X = Pos.X - HalfSize;
+			Corner_Y = Pos.Y - HalfSize;
 
 			// Every slot starts at the launch point so the list always holds 2 * Animations
 			// floats.
 			for( int i = 0; i < Animations; i++ ) {
-				Vertices.Add( x1 );
-				Vertices.Add( y1 );
+				Vertices.Add( Corner_X );
+				Vertices.Add( Corner_Y );
 			}
 		}
 		/// <summary>
@@ -222,11 +222,11 @@ namespace Rogue_AI {
 			Vertices.RemoveRange( 0, 2 );
 
 			//---Add and object to the end
-			x1 = InX - HalfSize;
-			y1 = InY - HalfSize;
+			Corner_X = InX - HalfSize;
+			Corner_Y = InY - HalfSize;
 
-			Vertices.Add( x1 );
-			Vertices.Add( y1 );
+			Vertices.Add( Corner_X );
+			Vertices.Add( Corner_Y );
 		}
 
 		public void Draw( SpriteBatch sb, Vector2 PlayerPos ) {

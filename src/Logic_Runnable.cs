@@ -481,13 +481,13 @@ namespace Rogue_AI
             }
 
             //Process buildings under construction
-            bool Build_Complete = false;
+            bool Power_In_Range = false;
             for (int i = 0; i < ObjMgr.Buildings.Count; i++)
             {
                 xCurB = ObjMgr.Buildings[i];
                 if (xCurB != null && !xCurB.Alive && xCurB.Currently_Building && xCurB.Start_Building)
                 {
-                    Build_Complete = false;
+                    Power_In_Range = false;
                     for (int j = 0; j < ObjMgr.Buildings.Count; j++)
                     {
                         xCurB2 = ObjMgr.Buildings[j];
@@ -495,12 +495,12 @@ namespace Rogue_AI
                         {
                             if (Vector2.Distance(xCurB.Pos, xCurB2.Pos) <= ObjMgr.Energy_Link_Range && xCurB2.Alive && xCurB2.Powered)
                             {
-                                Build_Complete = true;
+                                Power_In_Range = true;
                                 break;
                             }
                         }
                     }
-                    if (Build_Complete)
+                    if (Power_In_Range)
                     {
                         // Build returns the power it consumed, capped by the power on offer.
                         TmpPower -= xCurB.Build(TmpPower);

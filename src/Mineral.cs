@@ -27,7 +27,7 @@ namespace Rogue_AI {
 			Pos = SetPos;
 			// Default range 200..399, used for sizes not matched below.
 			Amount = random.Next( 200 ) + 200;
-			if( (int)SetSize == 0 ) {
+			if( SetSize == Mineral_Size.Small_Blue ) {
 				Amount = random.Next( 200 ) + 200;
 			}
 			if( SetSize == Mineral_Size.Medium_Blue ) {  //Medium
@@ -58,7 +58,7 @@ namespace Rogue_AI {
 			}
 
 
-			if( (int)Size == 0 ) {
+			if( Size == Mineral_Size.Small_Blue ) {
 				RotSpeed = 0.54f;
 
 			}

@@ -109,15 +109,15 @@ namespace Rogue_AI {
 			}
 
 
-			float AngleX = -(float)Math.Sin( Rot );
-			float AngleY = (float)Math.Cos( Rot );
+			float Dir_X = -(float)Math.Sin( Rot );
+			float Dir_Y = (float)Math.Cos( Rot );
 			DrawRot = Rot ;
 			// Rot is kept in degrees after this, while DrawRot keeps radians.
 			Rot *= ROT_FACTOR;
 
 			if( fDistance > Movement_Speed ) {
-				Pos.X += AngleX * Movement_Speed;
-				Pos.Y += AngleY * Movement_Speed;
+				Pos.X += Dir_X * Movement_Speed;
+				Pos.Y += Dir_Y * Movement_Speed;
 			}
 			else {
 				Finished = true;

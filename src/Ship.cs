@@ -321,15 +321,15 @@ namespace Rogue_AI
             }
             //rotate ship
             double newAngle = Math.Atan2((Target_A_Pos.Y - Pos.Y), (Target_A_Pos.X - Pos.X)) * 180 / Math.PI;
-            float RotNum;
+            float Angle_Gap;
             Int32 newRot = (Int32)newAngle + 180;
             // Both angles are shifted by 180 into the range 0 to 360 before comparing. When the
             // gap is over 180 degrees, the turn goes the other way so the ship takes the shorter
             // arc.
-            RotNum = Math.Abs((float)newRot - (Rot + 180));
+            Angle_Gap = Math.Abs(newRot - (Rot + 180));
             if (newRot > Rot + 180)
             {                
-                if (RotNum < 180)
+                if (Angle_Gap < 180)
                 {
                     // The ship turns at most one degree per call.
                     Rot++;
@@ -341,7 +341,7 @@ namespace Rogue_AI
             }
             else
             {
-                if (RotNum > 180)
+                if (Angle_Gap > 180)
                 {
                     Rot++;
                 }
@@ -416,17 +416,17 @@ namespace Rogue_AI
             // and it later falls to 1/15, so the fighters slow as they spread out.
             float RenderSpeed = (float)Weapon_DrawLength / 15;
             // This is π/180, converting the degree rotations to radians.
-            float fRenderSpeed = 0.0174532925199433f;
+            float Deg_To_Rad = 0.0174532925199433f;
 
             //Update the draw positions for the fighters
-            Launch_Pos_A.X += (float)Math.Cos(Launch_Pos_A_Rot * fRenderSpeed) * RenderSpeed;
-            Launch_Pos_A.Y += (float)Math.Sin(Launch_Pos_A_Rot * fRenderSpeed) * RenderSpeed;
-            Launch_Pos_B.X += (float)Math.Cos(Launch_Pos_B_Rot * fRenderSpeed) * RenderSpeed;
-            Launch_Pos_B.Y += (float)Math.Sin(Launch_Pos_B_Rot * fRenderSpeed) * RenderSpeed;
-            Launch_Pos_C.X += (float)Math.Cos(Launch_Pos_C_Rot * fRenderSpeed) * RenderSpeed;
-            Launch_Pos_C.Y += (float)Math.Sin(Launch_Pos_C_Rot * fRenderSpeed) * RenderSpeed;
-            Launch_Pos_D.X += (float)Math.Cos(Launch_Pos_D_Rot * fRenderSpeed) * RenderSpeed;
-            Launch_Pos_D.Y += (float)Math.Sin(Launch_Pos_D_Rot * fRenderSpeed) * RenderSpeed;
+            Launch_Pos_A.X += (float)Math.Cos(Launch_Pos_A_Rot * Deg_To_Rad) * RenderSpeed;
+            Launch_Pos_A.Y += (float)Math.Sin(Launch_Pos_A_Rot * Deg_To_Rad) * RenderSpeed;
+            Launch_Pos_B.X += (float)Math.Cos(Launch_Pos_B_Rot * Deg_To_Rad) * RenderSpeed;
+            Launch_Pos_B.Y += (float)Math.Sin(Launch_Pos_B_Rot * Deg_To_Rad) * RenderSpeed;
+            Launch_Pos_C.X += (float)Math.Cos(Launch_Pos_C_Rot * Deg_To_Rad) * RenderSpeed;
+            Launch_Pos_C.Y += (float)Math.Sin(Launch_Pos_C_Rot * Deg_To_Rad) * RenderSpeed;
+            Launch_Pos_D.X += (float)Math.Cos(Launch_Pos_D_Rot * Deg_To_Rad) * RenderSpeed;
+            Launch_Pos_D.Y += (float)Math.Sin(Launch_Pos_D_Rot * Deg_To_Rad) * RenderSpeed;
             
             //countdown drawlength
             Weapon_DrawLength--;
