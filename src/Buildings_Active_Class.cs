@@ -149,9 +149,9 @@ namespace Rogue_AI
         /// The index order 0..14 matches the order of the building fields. Any other value reports
         /// the building as inactive.
         /// </summary>
-        public bool Is_Active(int x)
+        public bool Is_Active(int Index)
         {
-            switch (x)
+            switch (Index)
             {
                 case 0:
                     return this.Solar;

@@ -181,7 +181,7 @@ namespace Rogue_AI
         string CurStr = "";
         Vector2 MeasureString = Vector2.Zero;
         float TmpWidth;
-        float TmpWidthB;
+        float TmpHalfWidth;
         Building CurB;
         Building_Type SelectedType;
         bool SelectedType_Selected;
@@ -312,7 +312,7 @@ namespace Rogue_AI
         {
             DrawVector = GLDrawPos;
             // The Abs means a GL Y above ViewHeight mirrors back down instead of going negative.
-            DrawVector.Y = Math.Abs(DrawVector.Y - ViewHeight) - Tex.Height; ;
+            DrawVector.Y = Math.Abs(DrawVector.Y - ViewHeight) - Tex.Height;
             // When modulation is on, the tint comes from GLColor. Draw sets that to half grey so
             // locked build items look dimmed.
             if (GLModulate == true)
@@ -362,36 +362,35 @@ namespace Rogue_AI
             if (Tex_Minimap_Dots != null) Tex_Minimap_Dots.Dispose();
             Tex_Minimap_Dots = new Texture2D(InGraphics.GraphicsDevice, (int)Minimap_Size.X, (int)Minimap_Size.Y);
             uint[] MinimapArr = new uint[Tex_Minimap_Dots.Width * Tex_Minimap_Dots.Height];
-            int px, py, xpos;
+            int px, py, Pixel_Index;
             foreach (Ship s in Ships)
             {
                 px = (int)((s.Pos.X) * Minimap_Factor.X);
                 py = (int)((s.Pos.Y) * Minimap_Factor.Y);
-                xpos = py * Tex_Minimap_Dots.Width + px;
+                Pixel_Index = py * Tex_Minimap_Dots.Width + px;
                 // The bounds check keeps the index inside the array. Objects exactly on row or
                 // column 0 are skipped as well.
                 if (px > 0 && px < Minimap_Size.X && py > 0 && py < Minimap_Size.Y)
                 {
-                    if (s.Type == Ship_Type.Fighter) { MinimapArr[xpos] = Color.Red.PackedValue; }
-                    if (s.Type == Ship_Type.Fighter) { MinimapArr[xpos] = Color.Red.PackedValue; }
-                    if (s.Type == Ship_Type.Raider) { MinimapArr[xpos] = Color.Cyan.PackedValue; }
-                    if (s.Type == Ship_Type.Bomber) { MinimapArr[xpos] = Color.Yellow.PackedValue; }
-                    if (s.Type == Ship_Type.Cruiser_Sm) { MinimapArr[xpos] = Color.Magenta.PackedValue; }
-                    if (s.Type == Ship_Type.Cruiser_Lg) { MinimapArr[xpos] = Color.LightBlue.PackedValue; }
-                    if (s.Type == Ship_Type.Carrier) { MinimapArr[xpos] = Color.Gray.PackedValue; }
-                    if (s.Type == Ship_Type.Kamikaze) { MinimapArr[xpos] = new Color(255, 120, 0, 255).PackedValue; }
+                    if (s.Type == Ship_Type.Fighter) { MinimapArr[Pixel_Index] = Color.Red.PackedValue; }
+                    if (s.Type == Ship_Type.Raider) { MinimapArr[Pixel_Index] = Color.Cyan.PackedValue; }
+                    if (s.Type == Ship_Type.Bomber) { MinimapArr[Pixel_Index] = Color.Yellow.PackedValue; }
+                    if (s.Type == Ship_Type.Cruiser_Sm) { MinimapArr[Pixel_Index] = Color.Magenta.PackedValue; }
+                    if (s.Type == Ship_Type.Cruiser_Lg) { MinimapArr[Pixel_Index] = Color.LightBlue.PackedValue; }
+                    if (s.Type == Ship_Type.Carrier) { MinimapArr[Pixel_Index] = Color.Gray.PackedValue; }
+                    if (s.Type == Ship_Type.Kamikaze) { MinimapArr[Pixel_Index] = new Color(255, 120, 0, 255).PackedValue; }
                     // Ship_Type.Mineral uses the same colour as mineral deposits below.
-                    if (s.Type == Ship_Type.Mineral) { MinimapArr[xpos] = new Color(0, 94, 143, 255).PackedValue; }
+                    if (s.Type == Ship_Type.Mineral) { MinimapArr[Pixel_Index] = new Color(0, 94, 143, 255).PackedValue; }
                 }
             }
             foreach (Mineral m in Minerals)
             {
                 px = (int)((m.Pos.X) * Minimap_Factor.X);
                 py = (int)((m.Pos.Y) * Minimap_Factor.Y);
-                xpos = py * Tex_Minimap_Dots.Width + px;
+                Pixel_Index = py * Tex_Minimap_Dots.Width + px;
                 if (px > 0 && px < Minimap_Size.X && py > 0 && py < Minimap_Size.Y)
                 {
-                    MinimapArr[xpos] = new Color(0, 94, 143, 255).PackedValue;
+                    MinimapArr[Pixel_Index] = new Color(0, 94, 143, 255).PackedValue;
                 }
             }
             // Buildings are written last, so a building hides a ship or mineral that falls on the
@@ -400,10 +399,10 @@ namespace Rogue_AI
             {
                 px = (int)((b.Pos.X) * Minimap_Factor.X);
                 py = (int)((b.Pos.Y) * Minimap_Factor.Y);
-                xpos = py * Tex_Minimap_Dots.Width + px;
+                Pixel_Index = py * Tex_Minimap_Dots.Width + px;
                 if (px > 0 && px < Minimap_Size.X && py > 0 && py < Minimap_Size.Y)
                 {
-                    MinimapArr[xpos] = Color.LimeGreen.PackedValue;
+                    MinimapArr[Pixel_Index] = Color.LimeGreen.PackedValue;
                 }
             }
 
@@ -412,15 +411,15 @@ namespace Rogue_AI
             {
                 px = (int)((ObjMgr.PlanetPos.X) * Minimap_Factor.X);
                 py = (int)((ObjMgr.PlanetPos.Y) * Minimap_Factor.Y);
-                xpos = py * Tex_Minimap_Dots.Width + px;
+                Pixel_Index = py * Tex_Minimap_Dots.Width + px;
                 if (px > 0 && px < Minimap_Size.X && py > 0 && py < Minimap_Size.Y)
                 {
-                    MinimapArr[xpos] = Color.White.PackedValue;
+                    MinimapArr[Pixel_Index] = Color.White.PackedValue;
                     // Writes the pixel to the right and the two below. The bounds check only
                     // covers the top-left pixel.
-                    MinimapArr[xpos+1] = Color.White.PackedValue;
-                    MinimapArr[xpos+Tex_Minimap_Dots.Width] = Color.White.PackedValue;
-                    MinimapArr[xpos + 1+ Tex_Minimap_Dots.Width] = Color.White.PackedValue;
+                    MinimapArr[Pixel_Index+1] = Color.White.PackedValue;
+                    MinimapArr[Pixel_Index+Tex_Minimap_Dots.Width] = Color.White.PackedValue;
+                    MinimapArr[Pixel_Index + 1+ Tex_Minimap_Dots.Width] = Color.White.PackedValue;
                 }
             }
             Tex_Minimap_Dots.SetData(MinimapArr);
@@ -464,7 +463,7 @@ namespace Rogue_AI
         /// </summary>
         public int Get_Resources_Bar_Length(float now, float max)
         {
-            return (int)(((float)now / (float)max * 100) * 0.8f);
+            return (int)((now / max * 100) * 0.8f);
         }
 
         /// <summary>
@@ -502,11 +501,11 @@ namespace Rogue_AI
                 if (CurShip.Health != CurShip.Health_Max)
                 {
                     TmpWidth = CurShip.width;
-                    TmpWidthB = TmpWidth / 2;
+                    TmpHalfWidth = TmpWidth / 2;
                     // World position minus PlayerPos gives the screen position. The bar is placed
                     // half the ship's width up and to the left of its centre.
                     sb.Draw(Tex_Resources_Mineral_Bar,
-                        new Rectangle((int)(CurShip.Pos.X - ObjMgr.PlayerPos.X-TmpWidthB), (int)(CurShip.Pos.Y - ObjMgr.PlayerPos.Y-TmpWidthB),
+                        new Rectangle((int)(CurShip.Pos.X - ObjMgr.PlayerPos.X-TmpHalfWidth), (int)(CurShip.Pos.Y - ObjMgr.PlayerPos.Y-TmpHalfWidth),
                         (int)(((float)CurShip.Health / (float)CurShip.Health_Max) * TmpWidth), 2), Color.White);
                 }
             }
@@ -522,11 +521,11 @@ namespace Rogue_AI
                     if (CurBuilding.Health != CurBuilding.Health_Max)
                     {
                         TmpWidth = CurBuilding.width;
-                        TmpWidthB = TmpWidth / 2;
+                        TmpHalfWidth = TmpWidth / 2;
                         sb.Draw(Tex_Resources_Mineral_Bar,
                             new Rectangle(
-                                (int)(CurBuilding.Pos.X - ObjMgr.PlayerPos.X - TmpWidthB),
-                                (int)(CurBuilding.Pos.Y - ObjMgr.PlayerPos.Y - TmpWidthB),
+                                (int)(CurBuilding.Pos.X - ObjMgr.PlayerPos.X - TmpHalfWidth),
+                                (int)(CurBuilding.Pos.Y - ObjMgr.PlayerPos.Y - TmpHalfWidth),
                                 (int)(((float)CurBuilding.Health / (float)CurBuilding.Health_Max) * TmpWidth),
                                 2),
                             Color.White);
@@ -537,12 +536,12 @@ namespace Rogue_AI
                     if (CurBuilding.Currently_Building)
                     {
                         TmpWidth = CurBuilding.width;
-                        TmpWidthB = TmpWidth / 2;
+                        TmpHalfWidth = TmpWidth / 2;
                         sb.Draw(Tex_Resources_Power_Bar,
                             new Rectangle(
-                                (int)(CurBuilding.Pos.X - ObjMgr.PlayerPos.X - TmpWidthB),
-                                (int)(CurBuilding.Pos.Y - ObjMgr.PlayerPos.Y - TmpWidthB),
-                                (int)(((float)CurBuilding.Percent_Done / 100f) * TmpWidth),
+                                (int)(CurBuilding.Pos.X - ObjMgr.PlayerPos.X - TmpHalfWidth),
+                                (int)(CurBuilding.Pos.Y - ObjMgr.PlayerPos.Y - TmpHalfWidth),
+                                (int)((CurBuilding.Percent_Done / 100f) * TmpWidth),
                                 2),
                             Color.White);
                     }
@@ -600,9 +599,9 @@ namespace Rogue_AI
             }
             // Steps back 74 so that the first +79 in the loop lands on slot 0 at +5. The seven
             // frames are 79 px apart.
-            glTranslatef(-(74), -1, 0);
+            glTranslatef(-74, -1, 0);
             int Resources_Minerals = Resources.Minerals;
-            bool NotEnough = false;
+            bool Can_Afford = false;
 
             // There are seven slots. On the weapons bar, enum values 7–13 map to slots 0–6.
             for (int i = 0; i < 7; i++)
@@ -623,17 +622,17 @@ namespace Rogue_AI
                 {
                     if (Build_Bar_On_Weapons == false)
                     {
-                        // NotEnough ends up true when the minerals cover the cost. That case draws
+                        // Can_Afford is true when the minerals cover the cost. That case draws
                         // the grey frame, and otherwise the red frame is drawn.
                         switch (i)
                         {
-                            case 0: NotEnough = (Resources_Minerals >= Building.Get_Build_Cost(Building_Type.Solar)); break;
-                            case 1: NotEnough = (Resources_Minerals >= Building.Get_Build_Cost(Building_Type.Energy_Node)); break;
-                            case 2: NotEnough = (Resources_Minerals >= Building.Get_Build_Cost(Building_Type.Miner)); break;
-                            case 3: NotEnough = (Resources_Minerals >= Building.Get_Build_Cost(Building_Type.Repair_Tower)); break;
-                            case 4: NotEnough = (Resources_Minerals >= Building.Get_Build_Cost(Building_Type.Metal_Maker)); break;
-                            case 5: NotEnough = (Resources_Minerals >= Building.Get_Build_Cost(Building_Type.Storage_Energy)); break;
-                            case 6: NotEnough = (Resources_Minerals >= Building.Get_Build_Cost(Building_Type.Storage_Minerals)); break;
+                            case 0: Can_Afford = (Resources_Minerals >= Building.Get_Build_Cost(Building_Type.Solar)); break;
+                            case 1: Can_Afford = (Resources_Minerals >= Building.Get_Build_Cost(Building_Type.Energy_Node)); break;
+                            case 2: Can_Afford = (Resources_Minerals >= Building.Get_Build_Cost(Building_Type.Miner)); break;
+                            case 3: Can_Afford = (Resources_Minerals >= Building.Get_Build_Cost(Building_Type.Repair_Tower)); break;
+                            case 4: Can_Afford = (Resources_Minerals >= Building.Get_Build_Cost(Building_Type.Metal_Maker)); break;
+                            case 5: Can_Afford = (Resources_Minerals >= Building.Get_Build_Cost(Building_Type.Storage_Energy)); break;
+                            case 6: Can_Afford = (Resources_Minerals >= Building.Get_Build_Cost(Building_Type.Storage_Minerals)); break;
                         }
                     }
                     
@@ -641,13 +640,13 @@ namespace Rogue_AI
                     {
                         switch (i)
                         {
-                            case 0: NotEnough = (Resources_Minerals >= Building.Get_Build_Cost(Building_Type.Turret)); break;
-                            case 1: NotEnough = (Resources_Minerals >= Building.Get_Build_Cost(Building_Type.Missile_Launcher_LRM)); break;
-                            case 2: NotEnough = (Resources_Minerals >= Building.Get_Build_Cost(Building_Type.Mine_Chucker)); break;
-                            case 3: NotEnough = (Resources_Minerals >= Building.Get_Build_Cost(Building_Type.Modifier_Damage)); break;
-                            case 4: NotEnough = (Resources_Minerals >= Building.Get_Build_Cost(Building_Type.Modifier_Range)); break;
-                            case 5: NotEnough = (Resources_Minerals >= Building.Get_Build_Cost(Building_Type.Modifier_Cooldown)); break;
-                            case 6: NotEnough = (Resources_Minerals >= Building.Get_Build_Cost(Building_Type.Freeze_Ray)); break;
+                            case 0: Can_Afford = (Resources_Minerals >= Building.Get_Build_Cost(Building_Type.Turret)); break;
+                            case 1: Can_Afford = (Resources_Minerals >= Building.Get_Build_Cost(Building_Type.Missile_Launcher_LRM)); break;
+                            case 2: Can_Afford = (Resources_Minerals >= Building.Get_Build_Cost(Building_Type.Mine_Chucker)); break;
+                            case 3: Can_Afford = (Resources_Minerals >= Building.Get_Build_Cost(Building_Type.Modifier_Damage)); break;
+                            case 4: Can_Afford = (Resources_Minerals >= Building.Get_Build_Cost(Building_Type.Modifier_Range)); break;
+                            case 5: Can_Afford = (Resources_Minerals >= Building.Get_Build_Cost(Building_Type.Modifier_Cooldown)); break;
+                            case 6: Can_Afford = (Resources_Minerals >= Building.Get_Build_Cost(Building_Type.Freeze_Ray)); break;
                         }
                     }
 
@@ -661,7 +660,7 @@ namespace Rogue_AI
                     {
                         glDraw(sb, Tex_BuildMenu_Disabled);
                     }
-                    else if (NotEnough)
+                    else if (Can_Afford)
                     {
                         glDraw(sb, Tex_BuildMenu_Grey);
                     }
@@ -788,11 +787,11 @@ namespace Rogue_AI
             //End Right Side
 
             // Upgrade Panel
-            Building BSP = null;
+            Building Selected_Building = null;
             if (ObjMgr.Selections > 0)
             {
-                BSP = ObjMgr.Get_Selected_Building();
-                if (BSP != null)
+                Selected_Building = ObjMgr.Get_Selected_Building();
+                if (Selected_Building != null)
                 {
                     Upgrade_Panel_Shown = true;
                     // The order matters. Detect_Size sets Upgrade_Panel_Small and CurB, Positions
@@ -816,11 +815,11 @@ namespace Rogue_AI
                     {
                         // && binds tighter than ||. This reads as (one selected and below max
                         // level) or (several selected).
-                        if (BSP.Level < BSP.Level_Max && ObjMgr.Selections == 1 || ObjMgr.Selections > 1)
+                        if (Selected_Building.Level < Selected_Building.Level_Max && ObjMgr.Selections == 1 || ObjMgr.Selections > 1)
                         {
-                            if (BSP.Type == Building_Type.Turret
-                            || BSP.Type == Building_Type.Missile_Launcher_LRM
-                            || BSP.Type == Building_Type.Missile_Launcher_SRM)
+                            if (Selected_Building.Type == Building_Type.Turret
+                            || Selected_Building.Type == Building_Type.Missile_Launcher_LRM
+                            || Selected_Building.Type == Building_Type.Missile_Launcher_SRM)
                             {
                                 // Upgrade_Panel_Damage
                                 glTranslatef(6, 6, 0);
@@ -834,14 +833,14 @@ namespace Rogue_AI
                                 glTranslatef(68, 0, 0);
                                 // The cooldown button is skipped for weapons whose Cooldown is 0
                                 // or less, but the offset still advances.
-                                if (BSP.Cooldown > 0)
+                                if (Selected_Building.Cooldown > 0)
                                 {
                                     glDraw(sb, Tex_Upgrade_Panel_Cooldown);
                                 }
 
                                 glTranslatef(-134, 72, 0);
                             }
-                            else if (BSP.Type == Building_Type.Solar)
+                            else if (Selected_Building.Type == Building_Type.Solar)
                             {
                                 // Upgrade_Panel_Power
                                 glTranslatef(6, 6, 0);
@@ -849,7 +848,7 @@ namespace Rogue_AI
 
                                 glTranslatef(2, 72, 0);
                             }
-                            else if (BSP.Type == Building_Type.Miner)
+                            else if (Selected_Building.Type == Building_Type.Miner)
                             {
                                 // Upgrade_Panel_Mineral
                                 glTranslatef(6, 6, 0);
@@ -879,79 +878,79 @@ namespace Rogue_AI
                     if (ObjMgr.Selections == 1)
                     {
                         // Building Icons
-                        if (BSP.Type == Building_Type.Solar)
+                        if (Selected_Building.Type == Building_Type.Solar)
                         {
                             // Upgrade_Panel_Solar
                             glTranslatef(6,105,0);
                             glDraw(sb, Tex_Upgrade_Panel_Solar);
                         }
-                        else if (BSP.Type == Building_Type.Energy_Node)
+                        else if (Selected_Building.Type == Building_Type.Energy_Node)
                         {
                             glTranslatef(12, 103, 0);
                             glDraw(sb, ObjMgr.Tex_B_Energy_Node);
                         }
-                        else if (BSP.Type == Building_Type.Miner)
+                        else if (Selected_Building.Type == Building_Type.Miner)
                         {
                             glTranslatef(15, 103, 0);
                             glDraw(sb, ObjMgr.Tex_B_Miner);
                         }
-                        else if (BSP.Type == Building_Type.Repair_Tower)
+                        else if (Selected_Building.Type == Building_Type.Repair_Tower)
                         {
                             glTranslatef(11, 102, 0);
                             glDraw(sb, ObjMgr.Tex_B_Repair_Tower);
                         }
-                        else if (BSP.Type == Building_Type.Metal_Maker)
+                        else if (Selected_Building.Type == Building_Type.Metal_Maker)
                         {
                             glTranslatef(8, 94, 0);
                             glDraw(sb, ObjMgr.Tex_B_Metal_Maker);
                         }
-                        else if (BSP.Type == Building_Type.Storage_Energy)
+                        else if (Selected_Building.Type == Building_Type.Storage_Energy)
                         {
                             glTranslatef(11, 97, 0);
                             glDraw(sb, ObjMgr.Tex_B_Storage_Power);
                         }
-                        else if (BSP.Type == Building_Type.Storage_Minerals)
+                        else if (Selected_Building.Type == Building_Type.Storage_Minerals)
                         {
                             glTranslatef(11, 97, 0);
                             glDraw(sb, ObjMgr.Tex_B_Storage_Minerals);
                         }
-                        else if (BSP.Type == Building_Type.Turret)
+                        else if (Selected_Building.Type == Building_Type.Turret)
                         {
                             glTranslatef(5, 95, 0);
                             glDraw(sb, ObjMgr.Tex_B_Turret);
                         }
 
-                        else if (BSP.Type == Building_Type.Missile_Launcher_LRM)
+                        else if (Selected_Building.Type == Building_Type.Missile_Launcher_LRM)
                         {
                             glTranslatef(13, 90, 0);
                             glDraw(sb, ObjMgr.Tex_B_Missile_Launcher);
                         }
-                        else if (BSP.Type == Building_Type.Missile_Launcher_SRM)
+                        else if (Selected_Building.Type == Building_Type.Missile_Launcher_SRM)
                         {
                             glTranslatef(13, 90, 0);
                             glDraw(sb, ObjMgr.Tex_B_Missile_Launcher);
                         }
-                        else if (BSP.Type == Building_Type.Mine_Chucker)
+                        else if (Selected_Building.Type == Building_Type.Mine_Chucker)
                         {
                             glTranslatef(3, 87, 0);
                             glDraw(sb, ObjMgr.Tex_B_Mine_Chucker);
                         }
-                        else if (BSP.Type == Building_Type.Modifier_Damage)
+                        else if (Selected_Building.Type == Building_Type.Modifier_Damage)
                         {
                             glTranslatef(9, 98, 0);
                             glDraw(sb, ObjMgr.Tex_B_Modifier_Damage);
                         }
-                        else if (BSP.Type == Building_Type.Modifier_Range)
+                        else if (Selected_Building.Type == Building_Type.Modifier_Range)
                         {
                             glTranslatef(9, 98, 0);
                             glDraw(sb, ObjMgr.Tex_B_Modifier_Range);
                         }
-                        else if (BSP.Type == Building_Type.Modifier_Cooldown)
+                        else if (Selected_Building.Type == Building_Type.Modifier_Cooldown)
                         {
                             glTranslatef(9, 98, 0);
                             glDraw(sb, ObjMgr.Tex_B_Modifier_Cooldown);
                         }
-                        else if (BSP.Type == Building_Type.Freeze_Ray)
+                        else if (Selected_Building.Type == Building_Type.Freeze_Ray)
                         {
                             glTranslatef(11, 102, 0);
                             glDraw(sb, ObjMgr.Tex_B_Freeze_Ray);
@@ -1681,7 +1680,7 @@ namespace Rogue_AI
                 int CurB_Count = ObjMgr.Buildings.Count;
                 for (int i = 0; i < CurB_Count; i++)
                 {
-                    CurB = ((Building)ObjMgr.Buildings[i]);
+                    CurB = ObjMgr.Buildings[i];
                     if (CurB.Selected == true)
                     {
                         if (SelectedType_Selected == false)
@@ -1829,10 +1828,10 @@ namespace Rogue_AI
         }
 
         /// <summary>
-        /// Height is the text row for stat lines and is ignored by the other types. Increment holds
+        /// Row_Y is the text row for stat lines and is ignored by the other types. Increment holds
         /// the title text for Title and TitleNoLevel.
         /// </summary>
-        private void Update_Panel_DrawText(SpriteBatch sb, String Type, String Increment, int Height)
+        private void Update_Panel_DrawText(SpriteBatch sb, String Type, String Increment, int Row_Y)
         {
             if (Type == "CurrentNext")
             {
@@ -1893,9 +1892,9 @@ namespace Rogue_AI
                 // The value shown is the base stat times the building's modifier, truncated. For
                 // example, damage 10 with a 1.5 modifier shows "15 Damage".
                 CurStr = ((int)(CurB.Weapon_Damage * CurB.Modifier_Damage)) + " Damage";
-                sb.DrawString(Font_Verdana, CurStr, new Vector2(4, Height)  + UP_Vec, Color.Red);
+                sb.DrawString(Font_Verdana, CurStr, new Vector2(4, Row_Y)  + UP_Vec, Color.Red);
                 MeasureString = Font_Verdana.MeasureString(Increment);
-                sb.DrawString(Font_Verdana, Increment, new Vector2(185 - MeasureString.X, Height)  + UP_Vec, Color.Red);
+                sb.DrawString(Font_Verdana, Increment, new Vector2(185 - MeasureString.X, Row_Y)  + UP_Vec, Color.Red);
             }
             else if (Type == "Range")
             {
@@ -1909,9 +1908,9 @@ namespace Rogue_AI
                     CurStr = ((int)(CurB.Weapon_Range * CurB.Modifier_Range)) + "m Range";
                 }
 
-                sb.DrawString(Font_Verdana, CurStr, new Vector2(4, Height) + UP_Vec, Color.Orange);
+                sb.DrawString(Font_Verdana, CurStr, new Vector2(4, Row_Y) + UP_Vec, Color.Orange);
                 MeasureString = Font_Verdana.MeasureString(Increment);
-                sb.DrawString(Font_Verdana, Increment, new Vector2(185 - MeasureString.X, Height) + UP_Vec, Color.Orange);
+                sb.DrawString(Font_Verdana, Increment, new Vector2(185 - MeasureString.X, Row_Y) + UP_Vec, Color.Orange);
             }
             else if (Type == "Cooldown")
             {
@@ -1931,9 +1930,9 @@ namespace Rogue_AI
                     }
                 }
 
-                sb.DrawString(Font_Verdana, CurStr, new Vector2(4, Height) + UP_Vec, Color.Cyan);
+                sb.DrawString(Font_Verdana, CurStr, new Vector2(4, Row_Y) + UP_Vec, Color.Cyan);
                 MeasureString = Font_Verdana.MeasureString(Increment);
-                sb.DrawString(Font_Verdana, Increment, new Vector2(185 - MeasureString.X, Height) + UP_Vec,Color.Cyan);
+                sb.DrawString(Font_Verdana, Increment, new Vector2(185 - MeasureString.X, Row_Y) + UP_Vec,Color.Cyan);
             }
         }
         /// <summary>
@@ -1997,7 +1996,7 @@ namespace Rogue_AI
                 {
                     // This overwrites CurB, leaving it as the last building scanned rather than
                     // the selected one.
-                    CurB = ((Building)ObjMgr.Buildings[i]);
+                    CurB = ObjMgr.Buildings[i];
                     if (CurB.Selected == true)
                     {
                         if (SelectedType_Selected == false)

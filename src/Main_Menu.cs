@@ -112,14 +112,14 @@ namespace Rogue_AI
 
         public float Intro_Fade;
 
-        public Microsoft.Xna.Framework.Graphics.Texture2D Tex_Intro_1;
-        public Microsoft.Xna.Framework.Graphics.Texture2D Tex_Intro_2;
-        public Microsoft.Xna.Framework.Graphics.Texture2D Tex_Intro_3;
+        public Texture2D Tex_Intro_1;
+        public Texture2D Tex_Intro_2;
+        public Texture2D Tex_Intro_3;
 
-        public Microsoft.Xna.Framework.Graphics.Texture2D Tex_Ending_1;
+        public Texture2D Tex_Ending_1;
 
-        public Microsoft.Xna.Framework.Graphics.Texture2D Tex_Intro_Skip;
-        public Microsoft.Xna.Framework.Graphics.Texture2D Tex_Ending_Logo;
+        public Texture2D Tex_Intro_Skip;
+        public Texture2D Tex_Ending_Logo;
         public Texture2D Tex_Ending_Human_Text;
 
         #region Scroller
@@ -434,7 +434,7 @@ namespace Rogue_AI
             if (this.Intro_Num == 3) Tex = this.Tex_Intro_3;
             if (Tex != null)
             {
-                this.glTranslatef((int)Math.Floor((double)(this.hViewWidth - Tex.Width / 2)), (int)Math.Floor((double)(this.hViewHeight - Tex.Height / 2)), 0);
+                this.glTranslatef(this.hViewWidth - Tex.Width / 2, this.hViewHeight - Tex.Height / 2, 0);
                 this.glDraw(sb, Tex);
             }
 
@@ -482,7 +482,7 @@ namespace Rogue_AI
 
             if (this.Intro_Num == 1)
             {
-                this.glTranslatef((int)Math.Floor((double)(this.hViewWidth - this.Tex_Ending_Human_Text.Width / 2)), (int)Math.Floor((double)(this.hViewHeight - this.Tex_Ending_Human_Text.Height / 2)), 0);
+                this.glTranslatef(this.hViewWidth - this.Tex_Ending_Human_Text.Width / 2, this.hViewHeight - this.Tex_Ending_Human_Text.Height / 2, 0);
                 this.glDraw(sb, this.Tex_Ending_Human_Text);
             }
 
@@ -515,7 +515,7 @@ namespace Rogue_AI
             this.GLColor = new Color(Fade, Fade, Fade, Fade);
 
             this.glLoadIdentity();
-            this.glTranslatef((int)Math.Floor((double)(this.hViewWidth - this.Tex_Ending_1.Width / 2)), (int)Math.Floor((double)(this.hViewHeight - this.Tex_Ending_1.Height / 2)), 0);
+            this.glTranslatef(this.hViewWidth - this.Tex_Ending_1.Width / 2, this.hViewHeight - this.Tex_Ending_1.Height / 2, 0);
             this.glDraw(sb, this.Tex_Ending_1);
 
             this.GLColor = Color.White;
