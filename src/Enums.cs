@@ -28,11 +28,11 @@ namespace Rogue_AI
         Missile_Launcher_SRM //Cluster missiles
     }
 
+    /// <summary>
+    /// The numbers are explicit, so reordering the members keeps each button's value.
+    /// </summary>
     public enum Buttons
     {
-        /// <summary>
-        /// The numbers are explicit, so reordering the members keeps each button's value.
-        /// </summary>
         X = 0,
         Y = 1,
         A = 2,
@@ -102,12 +102,12 @@ namespace Rogue_AI
 
     //Side values are saved as L,R,T,B
     //NOTE: Didn't bother implementing on per-resolution saving because it is depreciated for WP7
+    /// <summary>
+    /// A struct, so assigning it copies the fields. LevelsCompleted is an array, so the copies
+    /// share the same array.
+    /// </summary>
     public struct SaveGameData
     {
-        /// <summary>
-        /// A struct, so assigning it copies the fields. LevelsCompleted is an array, so the copies
-        /// share the same array.
-        /// </summary>
         public Int32 Save_Version; //kewL!
         /// <summary>
         /// This is null until it is assigned, because it is a struct field.

@@ -26,7 +26,7 @@ namespace Rogue_AI
         public Logic_Runnable Logic;
         public AudioComponent Music_Player;
 
-        bool Logic_Resumed;
+        bool Logic_Started;
         GameTime Last_GameTime;
 
         /// <summary>
@@ -315,10 +315,10 @@ namespace Rogue_AI
         public void Update(GameTime gameTime, GamePadState Pad, KeyboardState Kb)
         {
             Last_GameTime = gameTime;
-            if (!Logic_Resumed)
+            if (!Logic_Started)
             {
                 Logic.Resume(gameTime);
-                Logic_Resumed = true;
+                Logic_Started = true;
             }
             Read_Input(Pad, Kb);
             if (GameMgr.State == GameState.Main_Menu) Update_Menu();
@@ -332,14 +332,14 @@ namespace Rogue_AI
         // Pause for alt-tab
         protected override void OnDeactivated(object sender, EventArgs args)
         {
-            if (Logic_Resumed) Logic.Pause();
+            if (Logic_Started) Logic.Pause();
             base.OnDeactivated(sender, args);
         }
 
         // Resume for alt-tab
         protected override void OnActivated(object sender, EventArgs args)
         {
-            if (Logic_Resumed) Logic.Resume(Last_GameTime);
+            if (Logic_Started) Logic.Resume(Last_GameTime);
             base.OnActivated(sender, args);
         }
 
@@ -548,7 +548,7 @@ namespace Rogue_AI
             if (ObjMgr.Tutorial_Active && Pressed.Pressed_A && ObjMgr.Current_Tutorial != 5 && ObjMgr.Current_Tutorial != 8)
             {
                 ObjMgr.Current_Tutorial++;
-                if (ObjMgr.Current_Tutorial > 10) ObjMgr.Tutorial_Active = false;
+                if (ObjMgr.Current_Tutorial > ObjMgr.Total_Tutorials) ObjMgr.Tutorial_Active = false;
             }
             // Selecting: press starts the box, holding drags it, release selects
             else if (Pressed.Pressed_A)

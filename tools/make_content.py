@@ -2,7 +2,7 @@
 """Makes the blank placeholder content (plain-fill PNGs, silent WAVs, sprite fonts, silent XACT music banks)
 and src/Content/Content.mgcb. The art, sounds and music of the game are not in the repository; every file
 this writes is a stand-in of the size the code implies. Run from anywhere: python3 tools/make_content.py"""
-import os, struct, zlib, wave, zlib as _z
+import os, struct, zlib, wave
 
 ROOT = os.path.join(os.path.dirname(os.path.abspath(__file__)), "..", "src", "Content")
 
