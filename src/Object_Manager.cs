@@ -1422,9 +1422,9 @@ namespace Rogue_AI
                             }
                         }
                         // A turret's beam at a cruiser missile follows it while it stays in range.
-                        else if ((xCurCMis = Get_Cruiser_Missile_By_Id(xCurB.Target_ID)) != null && Vector2.Distance(xCurB.Pos, xCurCMis.Pos) <= xCurB.Weapon_Range * xCurB.Modifier_Range)
+                        else if ((xCurCMis = Get_Cruiser_Missile_By_Id(xCurB.Target_ID)) != null && (xfDistance = Vector2.Distance(xCurB.Pos, xCurCMis.Pos)) <= xCurB.Weapon_Range * xCurB.Modifier_Range)
                         {
-                            xCurB.Update_Target(xCurCMis, Vector2.Distance(xCurB.Pos, xCurCMis.Pos));
+                            xCurB.Update_Target(xCurCMis, xfDistance);
                         }
                         else
                         {
